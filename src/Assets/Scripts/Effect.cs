@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable] public class Effect {
+	public ParticleSystem effect;
+	public AudioClip clip;
+	public float volume;
+}

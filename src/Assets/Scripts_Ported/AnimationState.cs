@@ -1,0 +1,10 @@
+using System;
+
+[Serializable]
+public enum AnimationState
+{
+    Retry,
+    Idle,
+    Out,
+    In
+}

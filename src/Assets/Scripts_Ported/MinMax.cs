@@ -1,0 +1,13 @@
+using System;
+
+[Serializable]
+public class MinMax
+{
+    public float min;
+
+    public float max;
+
+    public MinMax()
+    {
+    }
+}

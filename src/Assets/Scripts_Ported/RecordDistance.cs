@@ -1,0 +1,31 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class RecordDistance : MonoBehaviour
+{
+    public RecordDistance()
+    {
+    }
+
+    public virtual void Start()
+    {
+        if (PlayerPrefs.GetInt("Distance") > 12)
+        {
+            int distance = PlayerPrefs.GetInt("Distance");
+            Vector3 position = transform.position;
+            float z;
+            position.z = z = distance;
+            Vector3 position2;
+            transform.position = position2 = position;
+        }
+        else
+        {
+            gameObject.SetActive(false);
+        }
+    }
+
+    public virtual void Main()
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public enum Difficulty
+{
+    Easy = 0,
+    Medium = 1,
+    Hard = 2
+}

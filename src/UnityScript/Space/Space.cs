@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public enum Space
+{
+    World = 0,
+    Local = 1,
+    Parent = 2
+}
