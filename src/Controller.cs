@@ -471,7 +471,7 @@ public class Controller : MonoBehaviour {
 		}
 	}
 
-	IEnumerator Revive(){
+	public IEnumerator Revive(){
 
 		if(!reviving)
 		{
@@ -666,7 +666,7 @@ public class Controller : MonoBehaviour {
 		}
 	}
 
-	void SwitchCharacter(int i){
+	public void SwitchCharacter(int i){
 
 		mesh.material = characters[i].material;
 
