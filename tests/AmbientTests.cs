@@ -64,7 +64,7 @@ public class AmbientTests
 		Master.leadDistance = 10;
 		Controller.position = 0;
 		float low = 360, high = -360;
-		for (int i = 0; i < 100; i++) // two seconds: more than half a period, so the swing turns
+		for (int i = 0; i < 160; i++) // a full period, pi s: both ends, and the turns between
 		{
 			Engine.Step();
 			float z = pendulum.transform.localEulerAngles.z;

@@ -25,3 +25,43 @@ static class TestScene
 		return audio;
 	}
 }
+
+// the game's scene as the example builds it, driven by the example's commands
+static class Game
+{
+	// a first run: prefs cleared, the scene built with a fixed seed
+	public static void Start(int seed = 1)
+	{
+		PlayerPrefs.DeleteAll();
+		UITransitions.firstRun = true;
+		UnityEngine.Random.InitState(seed);
+		Program.Start();
+	}
+
+	public static string Do(params string[] commands)
+	{
+		string seen = null;
+		foreach (string command in commands) seen = Program.Command(command);
+		return seen;
+	}
+
+	public static Controller Player => GameScene.player;
+	public static Vector3 At => GameScene.player.transform.position;
+
+	public static void AssertAt(float x, float y, float z) =>
+		Xunit.Assert.True(Vector3.Distance(At, new Vector3(x, y, z)) < 0.05f, $"the player stands at {At}, not ({x}, {y}, {z})");
+
+	public static GameObject Find(string name) => System.Linq.Enumerable.First(Engine.Live(), o => o.name == name);
+
+	public static bool Is(string animator, string state) => Find(animator).GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state);
+
+	// puts one of the scene's blocks at row z in place of what the level generator laid there
+	public static GameObject Row(int z, string block)
+	{
+		foreach (GameObject go in Engine.Live())
+			if (go.GetComponent<RecycleBlock>() is RecycleBlock laid && laid.transform.position.z - 0.5f <= z && z < laid.transform.position.z - 0.5f + laid.depth)
+				UnityEngine.Object.Destroy(go);
+		Engine.Step();
+		return UnityEngine.Object.Instantiate(GameScene.prefabs[block], new Vector3(0, 0, z + 0.5f), Quaternion.identity);
+	}
+}

@@ -79,7 +79,8 @@ namespace UnityEngine
 			pendingDestroy.Clear();
 		}
 
-		internal static List<GameObject> Live() => objects.Where(o => !o.template && o.activeInHierarchy).ToList();
+		// host: the active objects of the scene
+		public static List<GameObject> Live() => objects.Where(o => !o.template && o.activeInHierarchy).ToList();
 
 		static IEnumerable<MonoBehaviour> Behaviours(GameObject go) => go.components.OfType<MonoBehaviour>().Where(b => !b.destroyed).ToList();
 

@@ -46,6 +46,10 @@ using UnityEngine.SceneManagement;
 		SceneManager.LoadScene(0);
 	}
 	
+	private void DelayStart() {
+		Master.start = true;
+	}
+	
 	// called from UI
 	public virtual void SkipCountDown() {
 		Master.transition = 2;
