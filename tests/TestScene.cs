@@ -29,13 +29,29 @@ static class TestScene
 // the game's scene as the example builds it, driven by the example's commands
 static class Game
 {
-	// a first run: prefs cleared, the scene built with a fixed seed
-	public static void Start(int seed = 1)
+	// a first run: prefs cleared, the scene built with a fixed seed; with the tutorials done, rows of one tile
+	public static void Start(int seed = 1, bool tutorialsDone = false)
 	{
 		PlayerPrefs.DeleteAll();
 		UITransitions.firstRun = true;
 		UnityEngine.Random.InitState(seed);
 		Program.Start();
+		if (tutorialsDone) PlayerPrefs.SetInt("Tutorials", 2);
+	}
+
+	// a started game on rows of one tile, the given blocks laid from row 0 on
+	public static void Play(params string[] rows)
+	{
+		Start(1, true);
+		Do("play", "wait 1");
+		for (int z = 0; z < rows.Length; z++) Row(z, rows[z]);
+	}
+
+	// runs until the condition holds, for at most the given seconds
+	public static bool Until(System.Func<bool> condition, float seconds = 10)
+	{
+		for (int n = (int)(seconds / Time.fixedDeltaTime); n > 0 && !condition(); n--) Engine.Step();
+		return condition();
 	}
 
 	public static string Do(params string[] commands)
@@ -55,11 +71,12 @@ static class Game
 
 	public static bool Is(string animator, string state) => Find(animator).GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state);
 
-	// puts one of the scene's blocks at row z in place of what the level generator laid there
+	// puts one of the scene's blocks at row z in place of what the level generator laid there, and what crossed it
 	public static GameObject Row(int z, string block)
 	{
 		foreach (GameObject go in Engine.Live())
-			if (go.GetComponent<RecycleBlock>() is RecycleBlock laid && laid.transform.position.z - 0.5f <= z && z < laid.transform.position.z - 0.5f + laid.depth)
+			if (go.GetComponent<RecycleBlock>() is RecycleBlock laid && laid.transform.position.z - 0.5f <= z && z < laid.transform.position.z - 0.5f + laid.depth
+				|| (go.GetComponent<Obstacle>() || go.GetComponent<LeechMovement>() || go.GetComponent<Collectible>()) && Mathf.Abs(go.transform.position.z - z) < 0.5f)
 				UnityEngine.Object.Destroy(go);
 		Engine.Step();
 		return UnityEngine.Object.Instantiate(GameScene.prefabs[block], new Vector3(0, 0, z + 0.5f), Quaternion.identity);
