@@ -372,7 +372,7 @@ public static class GameScene
 		LeechMovement crawl = leech.AddComponent<LeechMovement>();
 		crawl.scaleRange = Range(0.6f, 1.2f);
 		crawl.mesh = Obj("Body", Vector3.zero, leech.transform).transform;
-		crawl.mesh.gameObject.AddComponent<MeshFilter>().mesh = new Mesh { bounds = new Bounds(Vector3.zero, V(0.8f, 0.4f, 0.8f)) };
+		crawl.mesh.gameObject.AddComponent<MeshFilter>().mesh = new Mesh { bounds = new Bounds(Vector3.zero, V(0.8f, 0.4f, 2)) };
 		GameObject turtle = Monster("Turtle", 3);
 		TurtleMovement sway = Add<TurtleMovement>("Shell", Vector3.zero, turtle.transform);
 		sway.speed = 3;
@@ -390,7 +390,7 @@ public static class GameScene
 		spawnList.monsterSpeedCategories = new[]
 		{
 			Category("Slimes", 2, 0, Range(1.5f, 2.5f), Range(2, 4), slime),
-			Category("Leeches", 1, 0, Range(2, 3), Range(2, 4), leech),
+			Category("Leeches", 1, 0, Range(4, 5), Range(3, 5), leech),
 			Category("Turtles", 1, 0, Range(0.8f, 1.2f), Range(3, 5), turtle),
 		};
 
