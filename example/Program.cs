@@ -43,15 +43,18 @@ public static class Program
 			case "wait": Engine.Run(Number(words[1])); break;
 			case "play": Click(() => GameScene.buttons.StartGame()); break;
 			case "retry": Click(() => { GameScene.buttons.RetryButton(1); GameScene.music.FadeOut(); }); break;
-			case "revive": Click(() => { GameScene.buttons.ReviveButton(); GameScene.master.Revived(); }); break;
+			// the revive button stands on the revive offer, up while its countdown runs
+			case "revive": Click(() => { if (Master.transition == 1) { GameScene.buttons.ReviveButton(); GameScene.master.Revived(); } }); break;
 			case "skip": Click(() => GameScene.buttons.SkipCountDown()); break;
 			case "ui": Click(() => GameScene.buttons.UITransition(int.Parse(words[1]))); break;
 			case "characters": Click(() => GameScene.buttons.ToCS_Camera()); break;
 			case "back": Click(() => GameScene.buttons.ToMainCamera()); break;
 			case "next": Click(() => GameScene.characterSelect.Move(2)); break;
 			case "prev": Click(() => GameScene.characterSelect.Move(-2)); break;
-			case "unlock": Click(() => GameScene.characterSelect.UnlockCharacter()); break;
-			case "choose": Click(() => GameScene.characterSelect.SelectCharacter()); break;
+			// the unlock button answers only when interactable
+			case "unlock": Click(() => { if (GameScene.characterSelect.unlockButton.interactable) GameScene.characterSelect.UnlockCharacter(); }); break;
+			// the select button stands on the select panel, shown for an unlocked character
+			case "choose": Click(() => { if (GameScene.characterSelect.selectUnlock.GetCurrentAnimatorStateInfo(0).IsName("ToSelect")) GameScene.characterSelect.SelectCharacter(); }); break;
 			case "look": return Look() + Status();
 			default: return "unknown command: " + words[0];
 		}

@@ -11,7 +11,8 @@ namespace Boo.Lang.Runtime
 		// Boo's + with a string operand: concatenation of the values' invariant text
 		public static string op_Addition(object left, object right) => Text(left) + Text(right);
 
-		static string Text(object value) => Convert.ToString(value, CultureInfo.InvariantCulture);
+		// as Unity's runtime writes numbers: a negative zero is "0"
+		static string Text(object value) => value is float f && f == 0 ? "0" : Convert.ToString(value, CultureInfo.InvariantCulture);
 
 		public static int UnboxInt32(object value) => Convert.ToInt32(value, CultureInfo.InvariantCulture);
 
