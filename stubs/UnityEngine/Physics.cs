@@ -168,11 +168,13 @@ namespace UnityEngine
 			}
 
 			List<Collider> all = Colliders(~0);
+			Dictionary<Collider, Box> boxes = all.ToDictionary(c => c, c => c.box);
+			Dictionary<Collider, Rigidbody> bodies = all.ToDictionary(c => c, c => c.attachedRigidbody);
 			var now = new HashSet<(Collider, Collider)>();
-			foreach (Collider a in all.Where(c => c.attachedRigidbody).ToList())
+			foreach (Collider a in all.Where(c => bodies[c]).ToList())
 				foreach (Collider b in all)
 				{
-					if (a == b || a.attachedRigidbody == b.attachedRigidbody || now.Contains((b, a)) || !a.box.Overlaps(b.box)) continue;
+					if (a == b || bodies[a] == bodies[b] || now.Contains((b, a)) || !boxes[a].Overlaps(boxes[b])) continue;
 					now.Add((a, b));
 					if (contacts.Contains((a, b)) || contacts.Contains((b, a))) continue;
 					if (a.isTrigger || b.isTrigger)
@@ -192,7 +194,8 @@ namespace UnityEngine
 			{
 				Collider own = ps.GetComponent<Collider>();
 				if (!own || !own.enabled) continue;
-				foreach (Collider c in all.Where(c => c != own && c.enabled && own.box.Overlaps(c.box)).ToList())
+				Box ownBox = own.box;
+				foreach (Collider c in all.Where(c => c != own && c.enabled && ownBox.Overlaps(boxes[c])).ToList())
 					Engine.SendAll(c.gameObject, "OnParticleCollision", ps.gameObject);
 			}
 		}
