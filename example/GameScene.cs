@@ -79,7 +79,7 @@ public static class GameScene
 
 	static GameObject Prefab(GameObject go) => prefabs[go.name] = go;
 
-	// a level block: its rows at local z -0.5, 0.5, ... as LevelGenerator places it half a row ahead
+	// a level block: its rows at local z 0.5, 1.5, ..., so that LevelGenerator's pivot at count + 0.5 puts its first row at count + 1
 	static Transform Block(string name, int depth)
 	{
 		GameObject block = Prefab(Obj(name, Vector3.zero));
@@ -89,13 +89,13 @@ public static class GameScene
 
 	static GameObject Row(Transform block, string tag, int row = 0)
 	{
-		GameObject ground = Obj(tag, V(0, 0, row - 0.5f), block, tag, Ground);
+		GameObject ground = Obj(tag, V(0, 0, row + 0.5f), block, tag, Ground);
 		Box(ground, V(11, 1, 1), V(0, -0.7f, 0));
 		Renderer(ground);
 		return ground;
 	}
 
-	static GameObject Rock(Transform parent, float x, float z = -0.5f)
+	static GameObject Rock(Transform parent, float x, float z = 0.5f)
 	{
 		GameObject rock = Obj("Rock", V(x, 0, z), parent, "Obstacle", Ground);
 		Box(rock, V(0.9f, 1, 0.9f), V(0, 0.5f, 0));
@@ -394,16 +394,16 @@ public static class GameScene
 			Category("Turtles", 1, 0, Range(0.8f, 1.2f), Range(3, 5), turtle),
 		};
 
-		// the ground behind the start
-		Box(Obj("Grass", V(0, 0, -8), null, "Grass", Ground), V(11, 1, 15), V(0, -0.7f, 0));
+		// the ground behind the start, up to the start tile at z 0
+		Box(Obj("Grass", V(0, 0, -7), null, "Grass", Ground), V(11, 1, 15), V(0, -0.7f, 0));
 
 		// the tutorial blocks
 		Transform tutorialHop = Block("Tutorial Hop", 3);
 		tutorialHop.gameObject.AddComponent<Tutorial>();
 		for (int row = 0; row < 3; row++) Row(tutorialHop, "Grass", row);
-		Rock(tutorialHop, -2, 0.5f);
-		Rock(tutorialHop, 3, 1.5f).AddComponent<TestCollider>();
-		Box(Gate("Arch", V(0, 0, 1.5f), tutorialHop).gameObject, V(1, 2, 0.2f), V(0, 1, 0), true);
+		Rock(tutorialHop, -2, 1.5f);
+		Rock(tutorialHop, 3, 2.5f).AddComponent<TestCollider>();
+		Box(Gate("Arch", V(0, 0, 2.5f), tutorialHop).gameObject, V(1, 2, 0.2f), V(0, 1, 0), true);
 		Transform tutorialRoad = Block("Tutorial Road", 2);
 		tutorialRoad.gameObject.AddComponent<Tutorial>();
 		Spawner(Row(tutorialRoad, "Road"), SpawnType.Monster, 0);
@@ -420,7 +420,7 @@ public static class GameScene
 
 		Transform mimicRow = Block("Mimic Row", 1);
 		Row(mimicRow, "Grass");
-		GameObject chest = Obj("Mimic", V(2, 0, -0.5f), mimicRow, "Enemy");
+		GameObject chest = Obj("Mimic", V(2, 0, 0.5f), mimicRow, "Enemy");
 		chest.AddComponent<Alias>().alias = "Mimic";
 		Rigidbody chestBody = chest.AddComponent<Rigidbody>();
 		chestBody.isKinematic = true;
@@ -445,7 +445,7 @@ public static class GameScene
 
 		Transform fountainRow = Block("Fountain Row", 1);
 		Row(fountainRow, "Grass");
-		GameObject treasure = Obj("Fountain Chest", V(0, 0, -0.5f), fountainRow);
+		GameObject treasure = Obj("Fountain Chest", V(0, 0, 0.5f), fountainRow);
 		Box(treasure, V(2.2f, 1, 2.2f), V(0, 0.5f, 0), true);
 		Audio(treasure);
 		Rock(treasure.transform, 0, 0).name = "Chest Base";
@@ -499,7 +499,7 @@ public static class GameScene
 		Row(lillyRiver, "River");
 		foreach (float x in new[] { -3f, 0f, 2f })
 		{
-			GameObject pad = Obj("Lilly", V(x, -0.1f, -0.5f), lillyRiver, "Lilly", Ground);
+			GameObject pad = Obj("Lilly", V(x, -0.1f, 0.5f), lillyRiver, "Lilly", Ground);
 			Box(pad, V(0.9f, 0.2f, 0.9f), V(0, -0.1f, 0));
 			Renderer(pad);
 			BobAnimation bob = pad.AddComponent<BobAnimation>();
@@ -509,7 +509,7 @@ public static class GameScene
 		// hazard rows
 		Transform pendulumRow = Block("Pendulum Row", 1);
 		Row(pendulumRow, "Grass");
-		Oscillate swing = Add<Oscillate>("Pendulum", V(0, 3, -0.5f), pendulumRow);
+		Oscillate swing = Add<Oscillate>("Pendulum", V(0, 3, 0.5f), pendulumRow);
 		swing.speed = 2;
 		swing.startAngle = V(0, 0, -70);
 		swing.endAngle = V(0, 0, 70);
@@ -521,7 +521,7 @@ public static class GameScene
 
 		Transform fireRow = Block("Fire Row", 1);
 		Row(fireRow, "Grass");
-		FireNozzle nozzle = Add<FireNozzle>("Fire Nozzle", V(-5, 0, -0.5f), fireRow);
+		FireNozzle nozzle = Add<FireNozzle>("Fire Nozzle", V(-5, 0, 0.5f), fireRow);
 		Audio(nozzle);
 		nozzle.fire = Particles("Fire", nozzle.transform);
 		nozzle.fire.gameObject.tag = "Fire";
@@ -534,7 +534,7 @@ public static class GameScene
 
 		Transform hall = Block("Interior Row", 1);
 		Row(hall, "Grass");
-		InteriorWall room = Add<InteriorWall>("Interior", V(0, 0, -0.5f), hall);
+		InteriorWall room = Add<InteriorWall>("Interior", V(0, 0, 0.5f), hall);
 		room.fadeDuration = 0.5f;
 		room.opaqueMaterial = new Material();
 		room.transparentMaterial = new Material();

@@ -7,7 +7,7 @@ public class HazardTests
 	[Fact]
 	public void MonstersPendulumsAndFireKill()
 	{
-		Play("Meadow", "Meadow");
+		Play("Meadow");
 		GameObject slime = Object.Instantiate(GameScene.prefabs["Slime"], new Vector3(0, 0, 1), Quaternion.LookRotation(Vector3.right));
 		slime.GetComponent<Obstacle>().speed = 0;
 		Transform eye = Camera.main.transform;
@@ -21,7 +21,7 @@ public class HazardTests
 		Assert.Same(Player.smashDeath.clip, Player.GetComponent<AudioSource>().clip);
 		Assert.Equal(1, Master.deaths);
 
-		Play("Meadow", "Pendulum Row");
+		Play("Pendulum Row");
 		Do("w");
 		Assert.True(Until(() => Player.deathBy.text != "", 4));
 		Assert.Equal("Death By Pendulum", Player.deathBy.text);
@@ -29,7 +29,7 @@ public class HazardTests
 		Assert.Equal(30, Player.pendulumDeath.effect.particleCount);
 		Assert.True(Player.GetComponent<AudioSource>().isPlaying);
 
-		Play("Meadow", "Fire Row");
+		Play("Fire Row");
 		Do("w");
 		ParticleSystem fire = Engine.Live().Find(o => o.tag == "Fire" && o.transform.position.z == 1).GetComponent<ParticleSystem>();
 		Assert.True(Until(() => fire.emission.enabled, 5));
@@ -42,7 +42,7 @@ public class HazardTests
 	[Fact]
 	public void TheCameraFollowsAndTheHandSlamsAPlayerLeftBehind()
 	{
-		Play("Meadow", "Meadow", "Meadow", "Meadow", "Meadow", "Meadow", "Meadow");
+		Play("Meadow", "Meadow", "Meadow", "Meadow", "Meadow", "Meadow");
 		Transform eye = Camera.main.transform;
 		Do("w", "w", "w", "w", "w", "w", "wait 1");
 		Assert.InRange(eye.position.z, 1, 2.5f); // following the player to row 6, four rows behind or more

@@ -39,10 +39,10 @@ public class LevelTests
 		Assert.DoesNotContain(Engine.Live(), o => o.name == "Record Distance"); // hidden: no record over 12
 
 		Do("play", "wait 1");
-		for (int z = 5; z < 20; z++) Row(z, "Meadow");
+		for (int z = 6; z < 21; z++) Row(z, "Meadow");
 		Do("w", "w");
 		Assert.Equal(1, PlayerPrefs.GetInt("Tutorials")); // the first passed
-		foreach (GameObject crossing in Engine.Live().Where(o => o.GetComponent<Spawner>() || o.tag == "Enemy" && o.transform.position.z == 3))
+		foreach (GameObject crossing in Engine.Live().Where(o => o.GetComponent<Spawner>() || o.tag == "Enemy" && o.transform.position.z == 4))
 			Object.Destroy(crossing); // a clear road
 		for (int i = 0; i < 17; i++) Do("w");
 		AssertAt(0, 0, 19);
@@ -55,5 +55,8 @@ public class LevelTests
 		Assert.Equal(19, Find("Record Distance").transform.position.z);
 		Engine.Run(1);
 		Assert.DoesNotContain(Blocks(), b => b.name.StartsWith("Tutorial"));
+		Assert.Equal(0.5f, Blocks()[0].transform.position.z); // the first laid block begins at row 1
+		Assert.True(Physics.Raycast(At + Vector3.up * 5, Vector3.down, out RaycastHit ground, 10, 256));
+		Assert.Null(ground.collider.transform.parent); // the start tile is the scene's own ground
 	}
 }

@@ -9,7 +9,7 @@ public class ReviveTests
 	[Fact]
 	public void GameOverOffersARevivePaidInRupees()
 	{
-		Play("Meadow", "Log River", "Meadow");
+		Play("Log River", "Meadow");
 		PlayerPrefs.SetInt("Rupees", 15);
 		PlayerPrefs.SetInt("Distance", 30);
 		Do("w", "wait 0.5");
@@ -44,7 +44,7 @@ public class ReviveTests
 	[Fact]
 	public void TheCountdownRunsOutOrIsSkippedAndWithoutRupeesTheStatsShow()
 	{
-		Play("Meadow", "Log River");
+		Play("Log River");
 		PlayerPrefs.SetInt("Rupees", 10);
 		Do("w", "wait 4.6");
 		Assert.Equal("4", Master.countdown.text);
@@ -54,13 +54,13 @@ public class ReviveTests
 		Assert.Equal(Color.red, Master.countdown.color);
 		Assert.True(Is("Revive Panel", "Out") && Is("Stats Panel", "In")); // the skip transition
 
-		Play("Meadow", "Log River");
+		Play("Log River");
 		PlayerPrefs.SetInt("Rupees", 10);
 		Do("w", "wait 2.6", "skip", "wait 2");
 		Assert.Equal("6", Master.countdown.text); // stopped
 		Assert.False(Is("Stats Panel", "In"));
 
-		Play("Meadow", "Log River");
+		Play("Log River");
 		PlayerPrefs.SetInt("Rupees", 9);
 		Do("w", "wait 1.5", "revive");
 		Assert.True(Is("Stats Panel", "In") && Is("Revive Panel", "Idle"));

@@ -10,7 +10,8 @@ public class RiverTests
 	[Fact]
 	public void LogsAndLilliesCarryThePlayerAcrossAndBackToTheBank()
 	{
-		Play("Meadow", "Lilly River", "Log River", "Meadow");
+		Play("Lilly River", "Log River", "Meadow");
+		foreach (GameObject rock in Engine.Live().Where(o => o.tag == "Obstacle" && o.transform.position.z == 3)) Object.Destroy(rock); // a bank clear to land on
 		Do("w");
 		Transform pad = Player.transform.parent;
 		Assert.Equal("Lilly", pad.tag);
@@ -38,7 +39,7 @@ public class RiverTests
 	[Fact]
 	public void LavaKillsAndTheFlowCarriesOffTheEdge()
 	{
-		Play("Meadow", "Log River");
+		Play("Log River");
 		Do("w", "wait 0.3"); // no log has come yet
 		Assert.Equal("Death By Lava", Player.deathBy.text);
 		Assert.True(At.y < -1); // sinking
@@ -50,7 +51,7 @@ public class RiverTests
 		Do("wait 1.5");
 		Assert.Equal("Deaths: 1", GameScene.master.stat_Deaths.textbox.text);
 
-		Play("Meadow", "Log River");
+		Play("Log River");
 		Assert.True(Until(() => LogAt(1)));
 		GameObject log = LogAt(1);
 		Do("w");

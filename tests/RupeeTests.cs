@@ -12,7 +12,9 @@ public class RupeeTests
 	{
 		Start(3);
 		Engine.Run(2);
-		Assert.NotEmpty(Rupees());
+		Player.transform.parent = TestScene.Object("Carrier", new Vector3(0, 0, 40)).transform; // carried past the rows laid at the start
+		Engine.Run(1);
+		Assert.Contains(Rupees(), rupee => rupee.transform.position.z > 25); // the rows laid since get theirs
 		Assert.All(Rupees(), rupee =>
 		{
 			Assert.True(Physics.Raycast(rupee.transform.position + Vector3.up * 5, Vector3.down, out RaycastHit hit, 10, 256));
@@ -20,7 +22,7 @@ public class RupeeTests
 			Assert.Equal(0.3f, rupee.transform.position.y);
 		});
 
-		Play("Meadow", "Meadow", "Meadow", "Meadow");
+		Play("Meadow", "Meadow", "Meadow");
 		PlayerPrefs.SetInt("Rupees", 99999990);
 		Collectible blue = Object.Instantiate(GameScene.prefabs["Blue Rupee"], new Vector3(0, 0.3f, 1), Quaternion.identity).GetComponent<Collectible>();
 		Collectible behind = Object.Instantiate(GameScene.prefabs["Red Rupee"], new Vector3(0, 0.3f, -10), Quaternion.identity).GetComponent<Collectible>();
@@ -43,7 +45,7 @@ public class RupeeTests
 	[Fact]
 	public void AFountainChestArcsThreeRupeesToDistinctSpots()
 	{
-		Play("Meadow", "Meadow", "Fountain Row");
+		Play("Meadow", "Fountain Row");
 		Transform chest = Find("Fountain Chest").transform;
 		Do("w");
 		Assert.True(chest.GetComponent<AudioSource>().isPlaying);
@@ -65,7 +67,7 @@ public class RupeeTests
 	[Fact]
 	public void AMimicWakesChasesGivesUpAndDiesToAMonster()
 	{
-		Play("Meadow", "Meadow", "Mimic Row", "Meadow", "Meadow", "Meadow", "Meadow", "Meadow", "Meadow", "Meadow", "Meadow", "Meadow");
+		Play("Meadow", "Mimic Row", "Meadow", "Meadow", "Meadow", "Meadow", "Meadow", "Meadow", "Meadow", "Meadow", "Meadow");
 		Transform mimic = Find("Mimic").transform;
 		Do("wait 0.5");
 		Vector3 woke = mimic.position;

@@ -17,13 +17,13 @@ public class StartTests
 		AssertAt(0, 0, 0); // the start waits a second for the characters to switch
 		Do("wait 0.5", "w");
 		AssertAt(0, 0, 1);
-		Do("a", "a"); // a rock stands at (-2, 1) in the first tutorial block
-		AssertAt(-1, 0, 1);
+		Do("w", "a", "a"); // a rock stands at (-2, 2) in the first tutorial block
+		AssertAt(-1, 0, 2);
 		Do("s", "d", "d", "d", "d", "d", "d", "d");
-		AssertAt(4, 0, 0); // and no further than x 4
+		AssertAt(4, 0, 1); // and no further than x 4
 		Do("tap", "swipe -300 0", "swipe 0 -300", "swipe 300 0");
-		AssertAt(4, 0, 0);
-		Assert.Equal("1", GameScene.master.distance.textbox.text); // the furthest row counts
+		AssertAt(4, 0, 1);
+		Assert.Equal("2", GameScene.master.distance.textbox.text); // the furthest row counts
 		Input.Press("Vertical", 1);
 		Engine.Step();
 		Input.Release("Vertical");
@@ -32,10 +32,10 @@ public class StartTests
 		Engine.Step();
 		Input.Release("Vertical");
 		Engine.Run(1);
-		AssertAt(4, 0, 2);
-		Assert.Equal("2", GameScene.master.distance.textbox.text);
+		AssertAt(4, 0, 3);
+		Assert.Equal("3", GameScene.master.distance.textbox.text);
 		Do("w");
-		Assert.Equal(-0.1f, At.y, 2); // a road row: the second tutorial block begins at z 3
+		Assert.Equal(-0.1f, At.y, 2); // a road row: the second tutorial block begins at z 4
 	}
 
 	[Fact]

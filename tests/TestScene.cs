@@ -39,12 +39,12 @@ static class Game
 		if (tutorialsDone) PlayerPrefs.SetInt("Tutorials", 2);
 	}
 
-	// a started game on rows of one tile, the given blocks laid from row 0 on
+	// a started game on rows of one tile, from the scene's ground at row 0, the given blocks laid from row 1 on
 	public static void Play(params string[] rows)
 	{
 		Start(1, true);
 		Do("play", "wait 1");
-		for (int z = 0; z < rows.Length; z++) Row(z, rows[z]);
+		for (int z = 0; z < rows.Length; z++) Row(z + 1, rows[z]);
 	}
 
 	// runs until the condition holds, for at most the given seconds
@@ -75,10 +75,10 @@ static class Game
 	public static GameObject Row(int z, string block)
 	{
 		foreach (GameObject go in Engine.Live())
-			if (go.GetComponent<RecycleBlock>() is RecycleBlock laid && laid.transform.position.z - 0.5f <= z && z < laid.transform.position.z - 0.5f + laid.depth
+			if (go.GetComponent<RecycleBlock>() is RecycleBlock laid && laid.transform.position.z + 0.5f <= z && z < laid.transform.position.z + 0.5f + laid.depth
 				|| (go.GetComponent<Obstacle>() || go.GetComponent<LeechMovement>() || go.GetComponent<Collectible>()) && Mathf.Abs(go.transform.position.z - z) < 0.5f)
 				UnityEngine.Object.Destroy(go);
 		Engine.Step();
-		return UnityEngine.Object.Instantiate(GameScene.prefabs[block], new Vector3(0, 0, z + 0.5f), Quaternion.identity);
+		return UnityEngine.Object.Instantiate(GameScene.prefabs[block], new Vector3(0, 0, z - 0.5f), Quaternion.identity);
 	}
 }

@@ -10,9 +10,10 @@ public class TrafficTests
 	[Fact]
 	public void MonstersCrossAtTheirCategorySpeedAndGo()
 	{
-		Play("Meadow", "Road");
+		Play("Road");
 		GameObject monster = null;
-		Assert.True(Until(() => monster = Engine.Live().FirstOrDefault(o => o.tag == "Enemy" && o.transform.position.z == 1 && o.GetComponent<Obstacle>())));
+		while (!Until(() => monster = Engine.Live().FirstOrDefault(o => o.tag == "Enemy" && o.transform.position.z == 1 && o.GetComponent<Obstacle>()), 8))
+			Row(1, "Road"); // leeches came, which go their own way (below): another road
 		Obstacle obstacle = monster.GetComponent<Obstacle>();
 		SpeedCategory category = SpawnList.monsterCategories.First(c => c.monsters[0].name + "(Clone)" == monster.name);
 		Assert.InRange(obstacle.speed, category.speedRange.min, category.speedRange.max);
@@ -30,7 +31,7 @@ public class TrafficTests
 	[Fact]
 	public void LeechesWalkersAndTurtlesMoveTheirWay()
 	{
-		Play("Meadow");
+		Play();
 		LeechMovement leech = Object.Instantiate(GameScene.prefabs["Leech"], new Vector3(-4, 0, 3), Quaternion.LookRotation(Vector3.right)).GetComponent<LeechMovement>();
 		leech.speed = 4;
 		leech.xLimit = 4;
@@ -60,7 +61,7 @@ public class TrafficTests
 	[Fact]
 	public void DragonsAndWyrmsComeAfterTheirWarnings()
 	{
-		Play("Meadow", "Dragon Row", "Wyrm Row");
+		Play("Dragon Row", "Wyrm Row");
 		DragonWarning head = Engine.Live().First(o => o.name == "Dragon Head" && o.transform.position.z == 1).GetComponent<DragonWarning>();
 		Assert.True(Until(() => head.eyes.activeInHierarchy));
 		Assert.True(head.flame.emission.enabled);
