@@ -92,25 +92,27 @@ public class AmbientTests
 			player.gameObject.tag = "Player";
 			wall = Object("Wall", new Vector3(0, 0, 3)).AddComponent<InteriorWall>();
 			wall.opaqueMaterial = new Material();
-			wall.transparentMaterial = new Material();
+			wall.transparentMaterial = new Material { color = Color.red };
 			fadable = Object("Bricks", new Vector3(0, 0, 3), wall.transform).AddComponent<MeshRenderer>();
 			fadable.gameObject.tag = "Fadable";
 			fadable.material = wall.opaqueMaterial;
 			plain = Object("Floor", new Vector3(0, 0, 3), wall.transform).AddComponent<MeshRenderer>();
 		});
 		Engine.Run(0.5f);
-		Assert.Same(wall.opaqueMaterial, fadable.material);
+		Assert.Same(wall.opaqueMaterial, fadable.sharedMaterial);
 		player.position = new Vector3(0, 0, 4);
 		Engine.Run(0.5f);
-		Assert.Same(wall.transparentMaterial, fadable.material);
+		Assert.Equal(Color.red, fadable.material.color); // its own instance of the transparent material
 		Assert.InRange(fadable.material.GetFloat("_Alpha"), 0.3f, 0.7f);
+		Assert.Equal(0, wall.transparentMaterial.GetFloat("_Alpha")); // the shared one untouched
 		Assert.Null(plain.material);
 		Engine.Run(1);
 		Assert.Equal(0, fadable.material.GetFloat("_Alpha"));
 		player.position = new Vector3(0, 0, 2);
-		Engine.Run(1.2f);
-		Assert.Same(wall.opaqueMaterial, fadable.material);
-		Assert.Equal(1, wall.transparentMaterial.GetFloat("_Alpha"));
+		Engine.Run(0.5f);
+		Assert.InRange(fadable.material.GetFloat("_Alpha"), 0.3f, 0.7f); // fading back in
+		Engine.Run(0.7f);
+		Assert.Same(wall.opaqueMaterial, fadable.sharedMaterial);
 	}
 
 	[Fact]

@@ -50,7 +50,7 @@ public class CharacterTests
 		Assert.Same(Select.characterInfo[2].portrait, Select.portrait.sprite);
 		Do("back", "wait 1");
 		Assert.False(Select.gameObject.activeInHierarchy);
-		Assert.Same(Player.characters[2].material, Player.mesh.material);
+		Assert.Same(Player.characters[2].material, Player.mesh.sharedMaterial);
 		Assert.Same(Player.characters[2].mesh, Player.GetComponent<MeshFilter>().mesh);
 		Do("wait 1", "w");
 		AssertAt(0, 0, 1); // playing on as Ember

@@ -31,11 +31,11 @@ public class ReviveTests
 		Assert.False(Master.gameOver);
 		Assert.Equal(5, PlayerPrefs.GetInt("Rupees"));
 		Assert.Equal("0", Master.distance.textbox.text);
-		Assert.Same(Player.invincibleMaterial, Player.mesh.material);
+		Assert.Same(Player.invincibleMaterial, Player.mesh.sharedMaterial);
 		Assert.False(Player.GetComponent<Collider>().enabled);
 		Do("wait 2");
 		Assert.True(Player.GetComponent<Collider>().enabled);
-		Assert.NotSame(Player.invincibleMaterial, Player.mesh.material);
+		Assert.NotSame(Player.invincibleMaterial, Player.mesh.sharedMaterial);
 		Do("d");
 		AssertAt(1, 0, 0); // play goes on
 		Assert.Equal("7", Master.countdown.text); // no countdown after the revive

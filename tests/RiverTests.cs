@@ -10,7 +10,7 @@ public class RiverTests
 	[Fact]
 	public void LogsAndLilliesCarryThePlayerAcrossAndBackToTheBank()
 	{
-		Play("Lilly River", "Log River", "Meadow");
+		Play("Lilly River", "Log River", "Meadow", "Log River", "Log River", "Log River", "Log River", "Log River");
 		foreach (GameObject rock in Engine.Live().Where(o => o.tag == "Obstacle" && o.transform.position.z == 3)) Object.Destroy(rock); // a bank clear to land on
 		Do("w");
 		Transform pad = Player.transform.parent;
@@ -34,6 +34,9 @@ public class RiverTests
 		Material lava = Engine.Live().First(o => o.tag == "River" && o.transform.position.z == 2).GetComponent<Renderer>().material;
 		Assert.NotEqual(0, lava.GetTextureOffset("_MainTex").x); // scrolling with the logs
 		Assert.True(log.forward.x * lava.GetTextureOffset("_MainTex").x > 0);
+		TextureOffset[] flows = Engine.Live().Select(o => o.GetComponent<TextureOffset>()).Where(flow => flow).ToArray();
+		Assert.True(flows.Any(flow => flow.scrollSpeed < 0) && flows.Any(flow => flow.scrollSpeed > 0));
+		Assert.All(flows, flow => Assert.Equal(Time.time * flow.scrollSpeed, flow.GetComponent<Renderer>().material.GetTextureOffset("_MainTex").x, 4)); // each its own
 	}
 
 	[Fact]

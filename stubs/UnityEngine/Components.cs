@@ -141,12 +141,24 @@ namespace UnityEngine
 		public float GetFloat(string property) => floats.TryGetValue(property, out float v) ? v : 0;
 		public void SetTextureOffset(string property, Vector2 offset) => offsets[property] = offset;
 		public Vector2 GetTextureOffset(string property) => offsets.TryGetValue(property, out Vector2 v) ? v : new Vector2();
+
+		internal Renderer owner; // the renderer whose own instance this is
+		internal Material Instance(Renderer renderer)
+		{
+			var instance = new Material { color = color, owner = renderer };
+			foreach (var pair in floats) instance.floats[pair.Key] = pair.Value;
+			foreach (var pair in offsets) instance.offsets[pair.Key] = pair.Value;
+			return instance;
+		}
 	}
 
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public Material material;
+		Material shared;
+		// as Unity's: read, it gives this renderer its own instance of what was assigned, copied once
+		public Material material { get => shared == null || shared.owner == this ? shared : shared = shared.Instance(this); set => shared = value; }
+		public Material sharedMaterial => shared;
 		public string sortingLayerName = "Default";
 	}
 
