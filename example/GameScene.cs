@@ -303,7 +303,7 @@ public static class GameScene
 		}
 		selectBlock.SetActive(false);
 
-		// the game object: Master, the UI transitions, the buttons, the spawn categories and the music
+		// the game object: Master, the UI transitions, the spawn categories and the music; the buttons apart, with their own sound
 		GameObject game = Obj("Game", Vector3.zero);
 		game.AddComponent<AudioSource>();
 		UITransitions transitions = game.AddComponent<UITransitions>();
@@ -334,7 +334,8 @@ public static class GameScene
 		master.stat_Deaths = Stat("Stat Deaths", "Deaths: ");
 		master.stat_Rupees = Stat("Stat Rupees", "Rupees: ");
 		master.stat_Distance = Stat("Stat Distance", "Distance: ");
-		buttons = game.AddComponent<Buttons>();
+		buttons = Add<Buttons>("Buttons", Vector3.zero);
+		Audio(buttons);
 		buttons.uiTransitions = transitions;
 		buttons.resetTransition = 2;
 		buttons.reviveTransition = 6;

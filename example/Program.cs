@@ -41,25 +41,30 @@ public static class Program
 			case "tap": Swipe(0, 0); break;
 			case "swipe": Swipe(Number(words[1]), Number(words[2])); break;
 			case "wait": Engine.Run(Number(words[1])); break;
-			case "play": Click(() => GameScene.buttons.StartGame()); break;
+			// the play button also runs the scene's "Play" transition (7): the Main Menu out, the HUD in
+			case "play": Click(() => { GameScene.buttons.StartGame(); GameScene.buttons.UITransition(7); }); break;
 			case "retry": Click(() => { GameScene.buttons.RetryButton(1); GameScene.music.FadeOut(); }); break;
 			// the revive button stands on the revive offer, up while its countdown runs
 			case "revive": Click(() => { if (Master.transition == 1) { GameScene.buttons.ReviveButton(); GameScene.master.Revived(); } }); break;
-			case "skip": Click(() => GameScene.buttons.SkipCountDown()); break;
+			// the skip button stands there too, and also runs the skip transition
+			case "skip": Click(() => { if (Master.transition == 1) { GameScene.buttons.SkipCountDown(); GameScene.buttons.UITransition(GameScene.master.skipTransition); } }); break;
 			case "ui": Click(() => GameScene.buttons.UITransition(int.Parse(words[1]))); break;
 			case "characters": Click(() => GameScene.buttons.ToCS_Camera()); break;
 			case "back": Click(() => GameScene.buttons.ToMainCamera()); break;
-			case "next": Click(() => GameScene.characterSelect.Move(2)); break;
-			case "prev": Click(() => GameScene.characterSelect.Move(-2)); break;
-			// the unlock button answers only when interactable
-			case "unlock": Click(() => { if (GameScene.characterSelect.unlockButton.interactable) GameScene.characterSelect.UnlockCharacter(); }); break;
+			// an arrow answers unless it is in its "Disabled" state
+			case "next": Click(() => { if (!Showing(GameScene.characterSelect.rightArrow, "Disabled")) GameScene.characterSelect.Move(2); }); break;
+			case "prev": Click(() => { if (!Showing(GameScene.characterSelect.leftArrow, "Disabled")) GameScene.characterSelect.Move(-2); }); break;
+			// the unlock button stands on the unlock panel, and answers only when interactable
+			case "unlock": Click(() => { if (Showing(GameScene.characterSelect.selectUnlock, "ToUnlock") && GameScene.characterSelect.unlockButton.interactable) GameScene.characterSelect.UnlockCharacter(); }); break;
 			// the select button stands on the select panel, shown for an unlocked character
-			case "choose": Click(() => { if (GameScene.characterSelect.selectUnlock.GetCurrentAnimatorStateInfo(0).IsName("ToSelect")) GameScene.characterSelect.SelectCharacter(); }); break;
+			case "choose": Click(() => { if (Showing(GameScene.characterSelect.selectUnlock, "ToSelect")) GameScene.characterSelect.SelectCharacter(); }); break;
 			case "look": return Look() + Status();
 			default: return "unknown command: " + words[0];
 		}
 		return Status();
 	}
+
+	static bool Showing(Animator panel, string state) => panel.GetCurrentAnimatorStateInfo(0).IsName(state);
 
 	// a UI button: its handler runs, then one step
 	static void Click(Action handler)

@@ -11,7 +11,7 @@ public class CharacterTests
 	{
 		Start();
 		PlayerPrefs.SetInt("Rupees", 20);
-		Do("wait 0.1", "characters");
+		Do("wait 0.1", "unlock", "characters"); // no unlock button on the main menu
 		Assert.True(Select.gameObject.activeInHierarchy && Find("Character 0"));
 		Assert.False(Camera.main);
 		Do("wait 1.5");
@@ -19,7 +19,7 @@ public class CharacterTests
 		Assert.True(Select.selectUnlock.GetCurrentAnimatorStateInfo(0).IsName("ToSelect"));
 		Do("wait 1");
 		Assert.True(Is("Left Arrow", "Disabled") && Is("Right Arrow", "Enabled"));
-		Do("next");
+		Do("prev", "next"); // the disabled arrow does nothing
 		Assert.Equal("??????", Select.characterTextbox.text);
 		Assert.Equal("5", Select.unlockCost.text);
 		Assert.True(Select.unlockButton.interactable);
@@ -40,8 +40,8 @@ public class CharacterTests
 		Transform bars = Find("Gate 2").transform.Find("ArchDoor_Bars");
 		Do("unlock");
 		Assert.True(Find("Character 2").GetComponent<AudioSource>().isPlaying); // hopping
-		Do("wait 1");
-		Assert.Equal(10, PlayerPrefs.GetInt("Rupees"));
+		Do("wait 1", "unlock");
+		Assert.Equal(10, PlayerPrefs.GetInt("Rupees")); // charged once
 		Assert.Equal(1, PlayerPrefs.GetInt("Character_2"));
 		Assert.Equal("Ember", Select.characterTextbox.text);
 		Assert.Equal(2, bars.position.y, 2); // the gate opened

@@ -58,11 +58,11 @@ public class ReviveTests
 		PlayerPrefs.SetInt("Rupees", 10);
 		Do("w", "wait 2.6", "skip", "wait 2");
 		Assert.Equal("6", Master.countdown.text); // stopped
-		Assert.False(Is("Stats Panel", "In"));
+		Assert.True(Is("Revive Panel", "Out") && Is("Stats Panel", "In"));
 
 		Play("Log River");
 		PlayerPrefs.SetInt("Rupees", 9);
-		Do("w", "wait 1.5", "revive");
+		Do("skip", "w", "wait 1.5", "revive"); // no skip button in play
 		Assert.True(Is("Stats Panel", "In") && Is("Revive Panel", "Idle"));
 		Assert.True(Master.gameOver); // no revive offered
 		Assert.Equal("", Master.countdown.text);

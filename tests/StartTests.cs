@@ -43,14 +43,16 @@ public class StartTests
 	{
 		Start();
 		Assert.True(Is("Main Menu", "In"));
-		Do("ui 7", "wait 0.3");
+		Do("play", "wait 0.3");
 		Assert.True(Is("Main Menu", "Out") && Is("HUD", "In"));
-		AudioSource music = GameScene.music.GetComponent<AudioSource>();
+		AudioSource music = GameScene.music.GetComponent<AudioSource>(), click = GameScene.buttons.GetComponent<AudioSource>();
 		Assert.Same(GameScene.music.loop, music.clip);
 		Assert.True(music.loop && music.isPlaying);
-		Do("wait 5", "play", "wait 1", "w", "w");
+		Do("wait 5", "w", "w");
 		PlayerPrefs.SetInt("Rupees", 7);
+		Assert.False(click.isPlaying);
 		Do("retry");
+		Assert.True(click.isPlaying); // the retry button's own sound
 		Assert.True(Is("HUD", "Out") && Is("Fade", "In"));
 		Assert.True(music.volume > 0.19f); // eased to its level
 		Do("wait 0.5");
