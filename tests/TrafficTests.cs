@@ -12,8 +12,11 @@ public class TrafficTests
 	{
 		Play("Road");
 		GameObject monster = null;
-		while (!Until(() => monster = Engine.Live().FirstOrDefault(o => o.tag == "Enemy" && o.transform.position.z == 1 && o.GetComponent<Obstacle>()), 8))
+		for (int roads = 1; !Until(() => monster = Engine.Live().FirstOrDefault(o => o.tag == "Enemy" && o.transform.position.z == 1 && o.GetComponent<Obstacle>()), 8); roads++)
+		{
+			Assert.True(roads < 5, "no monster crossed");
 			Row(1, "Road"); // leeches came, which go their own way (below): another road
+		}
 		Obstacle obstacle = monster.GetComponent<Obstacle>();
 		SpeedCategory category = SpawnList.monsterCategories.First(c => c.monsters[0].name + "(Clone)" == monster.name);
 		Assert.InRange(obstacle.speed, category.speedRange.min, category.speedRange.max);
