@@ -59,21 +59,30 @@ public class AmbientTests
 			pendulum.speed = 2;
 			pendulum.startAngle = new Vector3(0, 0, -60);
 			pendulum.endAngle = new Vector3(0, 0, 60);
-			Audio(pendulum.gameObject);
+			pendulum.offset = -Time.time; // it starts mid-swing
+			Audio(pendulum.gameObject).clip.length = 0.1f;
 		});
 		Master.leadDistance = 10;
 		Controller.position = 0;
+		AudioSource audio = pendulum.GetComponent<AudioSource>();
 		float low = 360, high = -360;
+		int sounds = 0;
 		for (int i = 0; i < 160; i++) // a full period, pi s: both ends, and the turns between
 		{
+			bool playing = audio.isPlaying;
 			Engine.Step();
 			float z = pendulum.transform.localEulerAngles.z;
 			z = z > 180 ? z - 360 : z;
 			low = Math.Min(low, z);
 			high = Math.Max(high, z);
+			if (!playing && audio.isPlaying)
+			{
+				sounds++;
+				Assert.True(Math.Abs(z) > 55, $"sounded at {z}, not at a turn");
+			}
 		}
 		Assert.True(low < -55 && high > 55, $"swung from {low} to {high}");
-		Assert.True(pendulum.GetComponent<AudioSource>().isPlaying);
+		Assert.Equal(2, sounds);
 		Controller.position = 50; // out of the lead distance it stands still
 		Quaternion held = pendulum.transform.rotation;
 		Engine.Run(0.5f);
@@ -146,25 +155,33 @@ public class AmbientTests
 	public void PathfindingReachesItsEndPrintingTheOpenNodeCount()
 	{
 		Pathfinding path = null;
-		var output = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(output);
-		try
+		string[] Search(Vector3 end)
 		{
-			Load(() =>
+			var output = new StringWriter();
+			TextWriter console = Console.Out;
+			Console.SetOut(output);
+			try
 			{
-				path = Object("Pathfinding", Vector3.zero).AddComponent<Pathfinding>();
-				path.start = Object("Start", Vector3.zero).transform;
-				path.end = Object("End", new Vector3(3, 0, 2)).transform;
-				path.test = Object("Test", Vector3.zero).transform;
-				path.interval = 0.1f;
-			});
-			Engine.Run(0.05f);
-			Assert.Equal(new Vector3(1, 0, 0), path.test.position);
-			Engine.Run(2);
+				Load(() =>
+				{
+					path = Object("Pathfinding", Vector3.zero).AddComponent<Pathfinding>();
+					path.start = Object("Start", Vector3.zero).transform;
+					path.end = Object("End", end).transform;
+					path.test = Object("Test", Vector3.zero).transform;
+					path.interval = 0.1f;
+				});
+				Engine.Run(0.05f);
+				Assert.Equal(new Vector3(1, 0, 0), path.test.position);
+				Engine.Run(1);
+			}
+			finally { Console.SetOut(console); }
+			return output.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries);
 		}
-		finally { Console.SetOut(console); }
+		// each open node adds its nearest free neighbour; one with none free adds nothing
+		Assert.Equal(new[] { "2", "4", "8", "16", "28" }, Search(new Vector3(3, 0, 2)));
 		Assert.Equal(path.end.position, path.test.position);
-		Assert.Equal(new[] { "2", "4", "8", "16", "32" }, output.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries));
+		// an end off the unit grid: the search stops at the node nearest to it, and no node is added twice
+		Assert.Equal("2,4,8,16,28,44,64,88,116,148", string.Join(",", Search(new Vector3(6, 0, 4.4f))));
+		Assert.Equal(new Vector3(6, 0, 4), path.test.position);
 	}
 }

@@ -17,7 +17,9 @@ public class CharacterTests
 		Do("wait 1.5");
 		Assert.Equal("Hopper", Select.characterTextbox.text);
 		Assert.True(Select.selectUnlock.GetCurrentAnimatorStateInfo(0).IsName("ToSelect"));
-		Do("wait 1");
+		Do("a", "a", "d"); // keys stop at the first character: one press right from there shows the second
+		Assert.Equal("5", Select.unlockCost.text);
+		Do("a", "wait 1");
 		Assert.True(Is("Left Arrow", "Disabled") && Is("Right Arrow", "Enabled"));
 		Do("prev", "next"); // the disabled arrow does nothing
 		Assert.Equal("??????", Select.characterTextbox.text);

@@ -82,6 +82,7 @@ using UnityEngine.UI;
 				if (targetPosition == 20 || targetPosition == 42) targetPosition -= 2;
 			}
 			
+			targetPosition = Mathf.Clamp(targetPosition, localRange.min * 2, localRange.max * 2);
 			Selection((int)targetPosition);
 		}
 		

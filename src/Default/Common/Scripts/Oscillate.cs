@@ -49,6 +49,7 @@ public class Oscillate : MonoBehaviour {
 						this.StartCoroutine(this.DelayedAudio(this.audioDelay));
 					}
 				}
+				this.last = phase;
 			}
 		}
 	}

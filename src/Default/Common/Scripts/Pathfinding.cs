@@ -28,8 +28,10 @@ public class Pathfinding : MonoBehaviour {
 		};
 		this.closedNodes = null;
 		while (this.closestNode != this.end.position) {
+			Vector3 previous = this.closestNode;
 			this.AddNodes();
 			this.FindClosest();
+			if (this.closestNode == previous) yield break; // no node comes closer: the end lies off the unit grid
 			this.test.position = this.closestNode;
 			MonoBehaviour.print(RuntimeServices.op_Addition(this.openNodes.Length, string.Empty));
 			yield return new WaitForSeconds(this.interval);
@@ -62,9 +64,9 @@ public class Pathfinding : MonoBehaviour {
 				3
 			});
 			int j;
-			for (j = 0; j < this.openNodes.Length; j += 1) {
+			for (j = 0; j < nodes.length; j += 1) {
 				for (int k = remaining.length - 1; k >= 0; k--) {
-					if (neighbours[RuntimeServices.UnboxInt32(remaining[k])] == this.openNodes[j]) {
+					if (neighbours[RuntimeServices.UnboxInt32(remaining[k])] == (Vector3)nodes[j]) {
 						remaining.RemoveAt(k);
 						k = -1;
 					}
@@ -81,7 +83,7 @@ public class Pathfinding : MonoBehaviour {
 					best = neighbours[j];
 				}
 			}
-			nodes.Add(best);
+			if (neighbours.Length > 0) nodes.Add(best);
 		}
 		this.openNodes = (Vector3[])nodes.ToBuiltin(typeof(Vector3));
 	}
