@@ -16,7 +16,8 @@ public static class Program
 		for (string line; (line = Console.ReadLine()) != null;)
 		{
 			if (line.Trim() == "") continue;
-			Console.WriteLine(Command(line));
+			try { Console.WriteLine(Command(line)); }
+			catch (FormatException) { Console.WriteLine("bad command: " + line); } // a number missing or not a number
 		}
 	}
 
@@ -26,7 +27,7 @@ public static class Program
 		SceneManager.LoadScene(0);
 	}
 
-	static float Number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
+	static float Number(string text) => float.Parse(text ?? "", CultureInfo.InvariantCulture);
 
 	// runs one command; returns what the player sees after it
 	public static string Command(string line)
@@ -39,8 +40,8 @@ public static class Program
 			case "d": Hop("Horizontal", 1); break;
 			case "a": Hop("Horizontal", -1); break;
 			case "tap": Swipe(0, 0); break;
-			case "swipe": Swipe(Number(words[1]), Number(words[2])); break;
-			case "wait": Engine.Run(Number(words[1])); break;
+			case "swipe": Swipe(Number(words.ElementAtOrDefault(1)), Number(words.ElementAtOrDefault(2))); break;
+			case "wait": Engine.Run(Number(words.ElementAtOrDefault(1))); break;
 			// the play button also runs the scene's "Play" transition (7): the Main Menu out, the HUD in
 			case "play": Click(() => { GameScene.buttons.StartGame(); GameScene.buttons.UITransition(7); }); break;
 			case "retry": Click(() => { GameScene.buttons.RetryButton(1); GameScene.music.FadeOut(); }); break;
@@ -48,7 +49,7 @@ public static class Program
 			case "revive": Click(() => { if (Master.transition == 1) { GameScene.buttons.ReviveButton(); GameScene.master.Revived(); } }); break;
 			// the skip button stands there too, and also runs the skip transition
 			case "skip": Click(() => { if (Master.transition == 1) { GameScene.buttons.SkipCountDown(); GameScene.buttons.UITransition(GameScene.master.skipTransition); } }); break;
-			case "ui": Click(() => GameScene.buttons.UITransition(int.Parse(words[1]))); break;
+			case "ui": Click(() => GameScene.buttons.UITransition(int.Parse(words.ElementAtOrDefault(1) ?? ""))); break;
 			case "characters": Click(() => GameScene.buttons.ToCS_Camera()); break;
 			case "back": Click(() => GameScene.buttons.ToMainCamera()); break;
 			// an arrow answers unless it is in its "Disabled" state

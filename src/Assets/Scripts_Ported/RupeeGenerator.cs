@@ -37,7 +37,7 @@ public class RupeeGenerator : MonoBehaviour
                 RaycastHit hitInfo = default(RaycastHit);
                 if (Physics.Raycast(new Vector3(num, 10, currentRow), Vector3.down, out hitInfo, 12, 256))
                 {
-                    if (hitInfo.collider.gameObject.tag == "Road" || hitInfo.collider.gameObject.tag == "Grass")
+                    if (hitInfo.collider.gameObject.tag == "Road" || hitInfo.collider.gameObject.tag == "Grass" || hitInfo.collider.gameObject.tag == "Lilly")
                     {
                         float num2 = default(float);
                         if (hitInfo.collider.gameObject.tag == "Lilly")

@@ -42,7 +42,7 @@ public class Transformer : MonoBehaviour
         {
             if (space == Space.World)
             {
-                myTransform.rotation = myTransform.rotation * Quaternion.Euler(change * Time.deltaTime);
+                myTransform.rotation = Quaternion.Euler(change * Time.deltaTime) * myTransform.rotation;
             }
             else if (space == Space.Parent)
             {
