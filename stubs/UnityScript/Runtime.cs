@@ -1,5 +1,5 @@
 // Replacement for Unity's UnityScript runtime: the members of Boo.Lang.Runtime.RuntimeServices and
-// UnityScript.Lang.Array that the ported scripts call.
+// UnityScript.Lang.Array that the game's scripts call.
 using System;
 using System.Collections;
 using System.Globalization;
