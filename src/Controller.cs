@@ -122,8 +122,6 @@ public class Controller : MonoBehaviour {
 
 	void FixedUpdate(){
 
-		bool ds = true;
-
 		if(!Master.gameOver){
 
 			float t = 1 - (timeStamp - Time.time) / moveDuration;
@@ -134,7 +132,7 @@ public class Controller : MonoBehaviour {
 
 			myTransform.localScale = Vector3.Lerp(myTransform.localScale, targetScale, Time.fixedDeltaTime * scaleSpeed);
 
-			if(moving == ds){
+			if(moving == true){
 
 				if(myTransform.parent == null)
 				{
@@ -161,7 +159,7 @@ public class Controller : MonoBehaviour {
 					}
 
 					//River
-					if(platformCheck == ds)
+					if(platformCheck == true)
 					{
 						platformCheck = false;
 
@@ -362,13 +360,11 @@ public class Controller : MonoBehaviour {
 
 				myTransform.localScale = new Vector3(1.5f, 0.01f, 1.5f);
 
-				float y = targetPosition.y;
+				Vector3 groundPosition = myTransform.position;
 
-				Vector3 aPos = myTransform.position;
+				groundPosition.y = targetPosition.y;
 
-				aPos.y = y;
-
-				myTransform.position = aPos;
+				myTransform.position = groundPosition;
 
 				myTransform.rotation = targetRotation;
 

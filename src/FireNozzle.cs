@@ -24,8 +24,7 @@ public class FireNozzle : MonoBehaviour {
   }
 
   public virtual void FixedUpdate() {
-    bool isFire = true;
-    if (fire.emission.enabled == isFire) {
+    if (fire.emission.enabled) {
       myAudio.volume = Mathf.Lerp(myAudio.volume, 1, Time.deltaTime * 2);
     } else {
       myAudio.volume = Mathf.Lerp(myAudio.volume, 0, Time.deltaTime * 2);
@@ -33,27 +32,24 @@ public class FireNozzle : MonoBehaviour {
   }
 
   public virtual IEnumerator Fire() {
+    var lilEmission = lilFire.emission;
+    var fireEmission = fire.emission;
     while (gameObject) {
       yield return new WaitForSeconds(puaseDuration);
       if (Mathf.Abs(z - Controller.position) <= Master.leadDistance) {
-        var emission = lilFire.emission;
-        emission.enabled = true;
+        lilEmission.enabled = true;
       }
 
       yield return new WaitForSeconds(lilDuration);
       if (Mathf.Abs(z - Controller.position) <= Master.leadDistance) {
-        var emission1 = lilFire.emission;
-        emission1.enabled = false;
-        var emission2 = fire.emission;
-        emission2.enabled = true;
+        lilEmission.enabled = false;
+        fireEmission.enabled = true;
       } else {
-        var emission = lilFire.emission;
-        emission.enabled = false;
+        lilEmission.enabled = false;
       }
 
       yield return new WaitForSeconds(fireDuration);
-      var emission3 = fire.emission;
-      emission3.enabled = false;
+      fireEmission.enabled = false;
     }
   }
 

@@ -26,8 +26,7 @@ public class Hand : MonoBehaviour {
   }
 
   public virtual void FixedUpdate() {
-    bool moveBool = true;
-    if (move == moveBool) {
+    if (move) {
       myTransform.position = Vector3.Lerp(end, start, (timeStamp - Time.time) / duration);
     }
   }
@@ -35,22 +34,15 @@ public class Hand : MonoBehaviour {
   public virtual IEnumerator Slam() {
     Transform player = GameObject.FindWithTag("Player").transform;
     Vector3 position = myTransform.position;
-    Vector3 position1 = myTransform.position;
-    float x;
-    position.x = x = player.position.x;
-    position1 = position;
-    myTransform.position = position1;
-    float z;
+    position.x = player.position.x;
+    myTransform.position = position;
     position = myTransform.position;
-    position1 = myTransform.position;
-    float z1;
-    position1.z = z1 = player.position.z;
-    position = position1;
+    position.z = player.position.z;
     myTransform.position = position;
     duration = slamDuration;
     timeStamp = Time.time + duration;
-    var emission1 = palm_Pulse.emission;
-    emission1.enabled = true;
+    var palmEmission = palm_Pulse.emission;
+    palmEmission.enabled = true;
     start = myTransform.position;
     end = player.position;
     move = true;
@@ -64,18 +56,15 @@ public class Hand : MonoBehaviour {
     move = true;
     yield return new WaitForSeconds(0.1F);
     palm.SetActive(false);
-    var emission2 = palm_Pulse.emission;
-    emission2.enabled = false;
+    palmEmission.enabled = false;
     open.SetActive(true);
-    var emission = open_Pulse.emission;
-    emission.enabled = true;
+    var openEmission = open_Pulse.emission;
+    openEmission.enabled = true;
     yield return new WaitForSeconds(3);
     open.SetActive(false);
-    var emission3 = open_Pulse.emission;
-    emission3.enabled = false;
+    openEmission.enabled = false;
     palm.SetActive(true);
-    var emission4 = palm_Pulse.emission;
-    emission4.enabled = true;
+    palmEmission.enabled = true;
   }
 
   public virtual void Main() {

@@ -24,17 +24,15 @@ public class InteriorWall : MonoBehaviour {
   public virtual void Start() {
     myTransform = (Transform) GetComponent(typeof(Transform));
     player = GameObject.FindWithTag("Player").transform;
-    UnityScript.Lang.Array rLst = new UnityScript.Lang.Array();
-    Component[] renderer = GetComponentsInChildren(typeof(Renderer));
-    Renderer rTemp;
-    int _last0 = renderer.Length;
-    for (int i = 0; i < _last0; i++) {
-      if (((Renderer) renderer[i]).gameObject.tag == "Fadable") {
-        rLst.Add((Renderer) renderer[i]);
+    UnityScript.Lang.Array fadable = new UnityScript.Lang.Array();
+    Component[] childRenderers = GetComponentsInChildren(typeof(Renderer));
+    for (int i = 0; i < childRenderers.Length; i++) {
+      if (childRenderers[i].gameObject.tag == "Fadable") {
+        fadable.Add(childRenderers[i]);
       }
     }
 
-    renderers = (Renderer[]) rLst.ToBuiltin(typeof(Renderer));
+    renderers = (Renderer[]) fadable.ToBuiltin(typeof(Renderer));
   }
 
   public virtual void FixedUpdate() {
@@ -62,8 +60,7 @@ public class InteriorWall : MonoBehaviour {
   }
 
   public virtual void Update() {
-    bool trans = true;
-    if (transitioning == trans) {
+    if (transitioning) {
       for (int i = 0; i < renderers.Length; i++) {
         renderers[i].material.SetFloat("_Alpha", Mathf.Lerp(endAlpha, startAlpha, (timeStamp - Time.time) / fadeDuration));
       }

@@ -15,7 +15,6 @@ public class LavaPulsing : MonoBehaviour {
 
   public virtual void FixedUpdate() {
     float value;
-    value = 0f;
     if (!inverse) {
       value = (Mathf.Sin(Time.time) + 1) * 0.5F;
     } else {

@@ -71,7 +71,7 @@ public class LevelGenerator : MonoBehaviour {
 
   public virtual IEnumerator GenerateLevel() {
     for (int i = PlayerPrefs.GetInt("Tutorials"); i < tutorials.Length; count += tutorials[i].depth, i++) {
-      GameObject go = (GameObject) Instantiate(tutorials[i].block, Vector3.forward * (count + 0.5f), Quaternion.identity);
+      Instantiate(tutorials[i].block, Vector3.forward * (count + 0.5f), Quaternion.identity);
     }
 
     while (count < range) {
@@ -94,14 +94,14 @@ public class LevelGenerator : MonoBehaviour {
       chances.RemoveAt(lastRow);
     }
 
-    object value = indexChances[PercentChance((float[]) chances.ToBuiltin(typeof(float)))];
-    lastRow = (int) value;
+    int type = (int) indexChances[PercentChance((float[]) chances.ToBuiltin(typeof(float)))];
+    lastRow = type;
     chances = new UnityScript.Lang.Array();
     i = 0;
-    for (; i < types[(int) value].groups.Length; i++) chances.Add(types[(int) value].groups[i].chance);
-    RowGroup group = types[(int) value].groups[PercentChance((float[]) chances.ToBuiltin(typeof(float)))];
+    for (; i < types[type].groups.Length; i++) chances.Add(types[type].groups[i].chance);
+    RowGroup group = types[type].groups[PercentChance((float[]) chances.ToBuiltin(typeof(float)))];
     GameObject block = group.terrainBlocks[UnityEngine.Random.Range(0, group.terrainBlocks.Length)];
-    GameObject go = (GameObject) Instantiate(block, Vector3.forward * (count + 0.5f), Quaternion.identity);
+    Instantiate(block, Vector3.forward * (count + 0.5f), Quaternion.identity);
     count += group.depth;
   }
 

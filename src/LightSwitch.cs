@@ -13,10 +13,9 @@ public class LightSwitch : MonoBehaviour {
   }
 
   public virtual void FixedUpdate() {
-    bool isTrue = true;
     if (l.enabled == false && Mathf.Abs(z - Controller.position) <= Master.leadDistance) {
       l.enabled = true;
-    } else if (l.enabled == isTrue && Mathf.Abs(z - Controller.position) > Master.leadDistance) {
+    } else if (l.enabled == true && Mathf.Abs(z - Controller.position) > Master.leadDistance) {
       l.enabled = false;
     }
   }

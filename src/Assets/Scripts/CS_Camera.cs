@@ -112,13 +112,12 @@ using UnityEngine.UI;
 	}
 	
 	public virtual void Selection(int c) {
-		var selectionRange = true;
 		var selectionIndex = -1;
 		
 		for (var i = 0; i < characterInfo.Length; i++) if (c == characterInfo[i].localPosition) selectionIndex = i;
 		
 		if (selectionIndex != -1 && lastSelection != selectionIndex) {
-			if (characterInfo[selectionIndex].unlocked == selectionRange) {
+			if (characterInfo[selectionIndex].unlocked) {
 				characterInfo[selectionIndex].hopping.Activate();
 				
 				characterTextbox.text = characterInfo[selectionIndex].name;

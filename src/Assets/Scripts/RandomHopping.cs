@@ -40,24 +40,19 @@ public class RandomHopping : MonoBehaviour
 
     public virtual void Update()
     {
-        bool flag = true;
-        if (active == flag)
+        if (active)
         {
-            if (jumping == flag)
+            if (jumping)
             {
-                float num = Time.time - timeStamp;
-                float num2 = height.Evaluate(num);
-                Vector3 vector = myTransform.position;
-                float y;
-                vector.y = y = num2;
-                Vector3 position;
-                myTransform.position = position = vector;
-                float num3 = scale.Evaluate(num);
+                float elapsed = Time.time - timeStamp;
+                float newY = height.Evaluate(elapsed);
+                Vector3 position = myTransform.position;
+                position.y = newY;
+                myTransform.position = position;
+                float newScaleY = scale.Evaluate(elapsed);
                 Vector3 localScale = myTransform.localScale;
-                float y2;
-                localScale.y = y2 = num3;
-                Vector3 localScale2;
-                myTransform.localScale = localScale2 = localScale;
+                localScale.y = newScaleY;
+                myTransform.localScale = localScale;
                 if (timeStamp + duration <= Time.time)
                 {
                     jumping = false;

@@ -14,10 +14,8 @@ public class RecordDistance : MonoBehaviour
         {
             int distance = PlayerPrefs.GetInt("Distance");
             Vector3 position = transform.position;
-            float z;
-            position.z = z = distance;
-            Vector3 position2;
-            transform.position = position2 = position;
+            position.z = distance;
+            transform.position = position;
         }
         else
         {

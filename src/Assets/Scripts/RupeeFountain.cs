@@ -89,8 +89,7 @@ public class RupeeFountain : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        bool flag = true;
-        if (animate == flag && unlocked == flag)
+        if (animate && unlocked)
         {
             for (int i = 0; i < rupees.Length; i++)
             {

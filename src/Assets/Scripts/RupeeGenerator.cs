@@ -33,20 +33,20 @@ public class RupeeGenerator : MonoBehaviour
             currentRow++;
             if (!(UnityEngine.Random.value > chance))
             {
-                float num = Mathf.Round((float)UnityEngine.Random.Range(-4, 4));
+                float x = Mathf.Round(UnityEngine.Random.Range(-4, 4));
                 RaycastHit hitInfo = default(RaycastHit);
-                if (Physics.Raycast(new Vector3(num, 10, currentRow), Vector3.down, out hitInfo, 12, 256))
+                if (Physics.Raycast(new Vector3(x, 10, currentRow), Vector3.down, out hitInfo, 12, 256))
                 {
                     if (hitInfo.collider.gameObject.tag == "Road" || hitInfo.collider.gameObject.tag == "Grass" || hitInfo.collider.gameObject.tag == "Lilly")
                     {
-                        float num2 = default(float);
+                        float height;
                         if (hitInfo.collider.gameObject.tag == "Lilly")
                         {
-                            num2 = 0.15f;
+                            height = 0.15f;
                         }
                         else
                         {
-                            num2 = 0.3f;
+                            height = 0.3f;
                         }
                         GameObject original = null;
                         float chance = UnityEngine.Random.Range(0, totalChance);
@@ -60,7 +60,7 @@ public class RupeeGenerator : MonoBehaviour
                                 break;
                             }
                         }
-                        Instantiate(original, new Vector3(num, num2, currentRow), Quaternion.identity);
+                        Instantiate(original, new Vector3(x, height, currentRow), Quaternion.identity);
                     }
                 }
             }

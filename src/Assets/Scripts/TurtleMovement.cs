@@ -23,10 +23,8 @@ public class TurtleMovement : MonoBehaviour
     {
         float y = Mathf.Sin(Time.time * speed) * angle;
         Vector3 localEulerAngles = myTransform.localEulerAngles;
-        float y2;
-        localEulerAngles.y = y2 = y;
-        Vector3 localEulerAngles2;
-        myTransform.localEulerAngles = localEulerAngles2 = localEulerAngles;
+        localEulerAngles.y = y;
+        myTransform.localEulerAngles = localEulerAngles;
     }
 
     public virtual void Main()

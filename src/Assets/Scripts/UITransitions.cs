@@ -22,8 +22,7 @@ public class UITransitions : MonoBehaviour
 
     public virtual void Awake()
     {
-        bool flag = true;
-        if (autoStart == flag && firstRun == flag)
+        if (autoStart && firstRun)
         {
             StartCoroutine(this.Transition(startTransition));
             firstRun = false;

@@ -21,10 +21,8 @@ public class UpRight : MonoBehaviour
     {
         float z = -reference.eulerAngles.x;
         Vector3 eulerAngles = myTransform.eulerAngles;
-        float z2;
-        eulerAngles.z = z2 = z;
-        Vector3 eulerAngles2;
-        myTransform.eulerAngles = eulerAngles2 = eulerAngles;
+        eulerAngles.z = z;
+        myTransform.eulerAngles = eulerAngles;
     }
 
     public virtual void Main()

@@ -40,7 +40,7 @@ public class WalkingAnimation : MonoBehaviour
     {
         while (gameObject != null)
         {
-            float seconds = default(float);
+            float seconds;
             if (!(myTransform.position.x < -5))
             {
                 if (!(myTransform.position.x > 5))
@@ -69,14 +69,10 @@ public class WalkingAnimation : MonoBehaviour
                 {
                     counter++;
                     idle.SetActive(false);
-                    float x;
-                    float num = x = step01.transform.localScale.x * -1;
-                    Vector3 localScale2;
-                    Vector3 localScale = localScale2 = step01.transform.localScale;
-                    float x2;
-                    localScale.x = x2 = num;
-                    Vector3 localScale3;
-                    step01.transform.localScale = localScale3 = localScale;
+                    float flippedX = step01.transform.localScale.x * -1;
+                    Vector3 localScale = step01.transform.localScale;
+                    localScale.x = flippedX;
+                    step01.transform.localScale = localScale;
                     step01.SetActive(true);
                     if ((bool) myAudio)
                     {

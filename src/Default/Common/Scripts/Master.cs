@@ -39,7 +39,6 @@ public class Master : MonoBehaviour {
 	private UITransitions uiTransitions;
 	
 	public void Awake() {
-		bool isTrue = true;
 		Master.gameOver = false;
 		Master.start = false;
 		Master.leadDistance = this.activeDistance;
@@ -49,10 +48,10 @@ public class Master : MonoBehaviour {
 		Master.transition = 0;
 		this.uiTransitions = (UITransitions)base.GetComponent(typeof(UITransitions));
 		int index = 0;
-		if (this.deletePrefs == isTrue) {
+		if (this.deletePrefs) {
 			PlayerPrefs.DeleteAll();
 		}
-		if (this.unlockAll == isTrue) {
+		if (this.unlockAll) {
 			index = 0;
 			for (; index < 30; index += 1) {
 				PlayerPrefs.SetInt(RuntimeServices.op_Addition("Character_", index), 1);
@@ -74,10 +73,9 @@ public class Master : MonoBehaviour {
 	}
 	
 	public void FixedUpdate() {
-		bool isTrue = true;
 		this.totalRupees.textbox.text = RuntimeServices.op_Addition(PlayerPrefs.GetInt("Rupees"), string.Empty);
 		this.distance.textbox.text = RuntimeServices.op_Addition(Master.distanceTraveled, string.Empty);
-		if (Master.gameOver == isTrue) {
+		if (Master.gameOver) {
 			if (Master.transition == 0) {
 				this.StartCoroutine(this.EndGame());
 			}

@@ -19,8 +19,7 @@ public class MeshParticleRotation : MonoBehaviour {
 	}
 	
 	public void Update() {
-		bool isTrue = true;
-		if (this.rotation3D == isTrue) {
+		if (this.rotation3D) {
 			this.ps.startRotationX = 0.017453292f * this.myTransform.eulerAngles.x;
 			this.ps.startRotationY = 0.017453292f * this.myTransform.eulerAngles.y;
 			this.ps.startRotationZ = 0.017453292f * this.myTransform.eulerAngles.z;

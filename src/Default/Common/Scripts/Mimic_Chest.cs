@@ -62,10 +62,9 @@ public class Mimic_Chest : MonoBehaviour {
 	}
 	
 	public void FixedUpdate() {
-		bool isTrue = true;
-		if (this.dead != isTrue) {
-			if (this.following == isTrue) {
-				if (this.moving == isTrue) {
+		if (!this.dead) {
+			if (this.following) {
+				if (this.moving) {
 					float progress = 1 - (this.timeStamp - Time.time) / this.moveDuration;
 					float turnProgress = 1 - (this.timeStamp - this.moveDuration * 0.5f - Time.time) / (this.moveDuration * 0.5f);
 					this.myTransform.position = Vector3.Slerp(this.start, this.end, progress);
@@ -113,7 +112,7 @@ public class Mimic_Chest : MonoBehaviour {
 			}
 		}
 		else {
-			if (this.following == isTrue) {
+			if (this.following) {
 				this.DeactivateMimic();
 			}
 		}
@@ -137,7 +136,6 @@ public class Mimic_Chest : MonoBehaviour {
 	}
 	
 	public void NextMove() {
-		bool isTrue = true;
 		if (this.target.position != this.myTransform.position) {
 			UnityScript.Lang.Array directions = new UnityScript.Lang.Array((System.Collections.IEnumerable)new int[] {
 				0, 
@@ -196,7 +194,7 @@ public class Mimic_Chest : MonoBehaviour {
 			this.nextRotation = rotations[RuntimeServices.UnboxInt32(directions[best])];
 			RaycastHit targetHit = default(RaycastHit);
 			Physics.Raycast(this.target.position + Vector3.up * 5, Vector3.down, out targetHit, 10, 256);
-			if (Vector3.Distance(this.target.position, this.myTransform.position) >= this.chaseDistance || Master.gameOver == isTrue || (targetHit.collider.tag != "Road" && targetHit.collider.tag != "Grass")) {
+			if (Vector3.Distance(this.target.position, this.myTransform.position) >= this.chaseDistance || Master.gameOver || (targetHit.collider.tag != "Road" && targetHit.collider.tag != "Grass")) {
 				this.DeactivateMimic();
 			}
 			else {
