@@ -58,7 +58,7 @@ public class EnemySpawner : MonoBehaviour {
       }
 
       GameObject obstacle = Instantiate(objects[UnityEngine.Random.Range(0, objects.Length)], spawnPoint, direction);
-      if ((Obstacle) obstacle.GetComponent(typeof(Obstacle))) {
+      if (obstacle.GetComponent(typeof(Obstacle))) {
         ((Obstacle) obstacle.GetComponent(typeof(Obstacle))).xLimit = -spawnPoint.x;
       }
 

@@ -82,7 +82,7 @@ public class WyrmSpawner : MonoBehaviour
 
         if (timeStamp <= Time.time)
         {
-            GameObject GM = (GameObject)Instantiate(wyrm, spawnPoint, direction);
+            GameObject GM = Instantiate(wyrm, spawnPoint, direction);
             ((Obstacle)GM.GetComponent("Obstacle")).speed = this.speed;
             ((Obstacle)GM.GetComponent("Obstacle")).xLimit = -this.spawnPoint.x;
             this.interval = Random.Range(this.spawnInterval.min, this.spawnInterval.max);

@@ -143,7 +143,7 @@ public class RupeeFountain : MonoBehaviour
                     break;
                 }
             }
-            Transform go = ((GameObject) Instantiate(rupee, t.position, Quaternion.identity)).transform;
+            Transform go = Instantiate(rupee, t.position, Quaternion.identity).transform;
             float timeStamp = Time.time + arcDuration;
             UnityScript.Lang.Array rupeeArray = new UnityScript.Lang.Array();
             if (!RuntimeServices.EqualityOperator(rupees, null))

@@ -43,7 +43,7 @@ public class Spawner : MonoBehaviour
         spawnPoint = ((Transform)gameObject.GetComponent(typeof(Transform))).position;
         spawnPoint.z = spawnPoint.z + 0.5f;
         spawnPoint.y = spawnPointY;
-        if ((bool)((TextureOffset)((Transform)gameObject.GetComponent(typeof(Transform))).parent.gameObject.GetComponent(typeof(TextureOffset))))
+        if (((Transform)gameObject.GetComponent(typeof(Transform))).parent.gameObject.GetComponent(typeof(TextureOffset)))
         {
             textureOffset = (TextureOffset)((Transform)gameObject.GetComponent(typeof(Transform))).parent.gameObject.GetComponent(typeof(TextureOffset));
         }
@@ -85,7 +85,7 @@ public class Spawner : MonoBehaviour
             {
                 spawnPoint.x = travelArea;
                 direction = Quaternion.LookRotation(Vector3.left, Vector3.up);
-                if ((bool) textureOffset)
+                if (textureOffset)
                 {
                     textureOffset.scrollSpeed = -category.textureScrollSpeed;
                 }
@@ -94,7 +94,7 @@ public class Spawner : MonoBehaviour
             {
                 spawnPoint.x = -travelArea;
                 direction = Quaternion.LookRotation(Vector3.right, Vector3.up);
-                if ((bool) textureOffset)
+                if (textureOffset)
                 {
                     textureOffset.scrollSpeed = category.textureScrollSpeed;
                 }
@@ -104,7 +104,7 @@ public class Spawner : MonoBehaviour
         {
             spawnPoint.x = travelArea;
             direction = Quaternion.LookRotation(Vector3.left, Vector3.up);
-            if ((bool) textureOffset)
+            if (textureOffset)
             {
                 textureOffset.scrollSpeed = -category.textureScrollSpeed;
             }
@@ -113,7 +113,7 @@ public class Spawner : MonoBehaviour
         {
             spawnPoint.x = -travelArea;
             direction = Quaternion.LookRotation(Vector3.right, Vector3.up);
-            if ((bool) textureOffset)
+            if (textureOffset)
             {
                 textureOffset.scrollSpeed = category.textureScrollSpeed;
             }
@@ -128,8 +128,8 @@ public class Spawner : MonoBehaviour
             {
                 if (category != null && category.monsters.Length > 0)
                 {
-                    GameObject monster = (GameObject) UnityEngine.Object.Instantiate(category.monsters[UnityEngine.Random.Range(0, category.monsters.Length)], spawnPoint, direction);
-                    if ((bool) (Obstacle) monster.GetComponent(typeof(Obstacle)))
+                    GameObject monster = UnityEngine.Object.Instantiate(category.monsters[UnityEngine.Random.Range(0, category.monsters.Length)], spawnPoint, direction);
+                    if (monster.GetComponent(typeof(Obstacle)))
                     {
                         ((Obstacle) monster.GetComponent(typeof(Obstacle))).speed = speed;
                         ((Obstacle) monster.GetComponent(typeof(Obstacle))).xLimit = -spawnPoint.x;

@@ -29,7 +29,7 @@ public class WalkingAnimation : MonoBehaviour
     {
         obstacle = (Obstacle)gameObject.GetComponent(typeof(Obstacle));
         myTransform = (Transform)gameObject.GetComponent(typeof(Transform));
-        if ((bool)((AudioSource)gameObject.GetComponent(typeof(AudioSource))))
+        if (gameObject.GetComponent(typeof(AudioSource)))
         {
             myAudio = (AudioSource)gameObject.GetComponent(typeof(AudioSource));
         }
@@ -74,7 +74,7 @@ public class WalkingAnimation : MonoBehaviour
                     localScale.x = flippedX;
                     step01.transform.localScale = localScale;
                     step01.SetActive(true);
-                    if ((bool) myAudio)
+                    if (myAudio)
                     {
                         myAudio.Play();
                     }
@@ -94,7 +94,7 @@ public class WalkingAnimation : MonoBehaviour
                     step02.SetActive(false);
                     step01.SetActive(true);
                 }
-                if ((bool) myAudio)
+                if (myAudio)
                 {
                     myAudio.Play();
                 }
@@ -110,7 +110,7 @@ public class WalkingAnimation : MonoBehaviour
                 counter++;
                 step02.SetActive(true);
                 idle.SetActive(false);
-                if ((bool) myAudio)
+                if (myAudio)
                 {
                     myAudio.Play();
                 }
@@ -126,7 +126,7 @@ public class WalkingAnimation : MonoBehaviour
                 counter++;
                 step01.SetActive(true);
                 idle.SetActive(false);
-                if ((bool) myAudio)
+                if (myAudio)
                 {
                     myAudio.Play();
                 }

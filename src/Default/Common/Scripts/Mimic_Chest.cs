@@ -137,7 +137,7 @@ public class Mimic_Chest : MonoBehaviour {
 	
 	public void NextMove() {
 		if (this.target.position != this.myTransform.position) {
-			UnityScript.Lang.Array directions = new UnityScript.Lang.Array((System.Collections.IEnumerable)new int[] {
+			UnityScript.Lang.Array directions = new UnityScript.Lang.Array(new int[] {
 				0, 
 				1, 
 				2, 

@@ -49,7 +49,7 @@ public class Pathfinding : MonoBehaviour {
 	}
 	
 	public void AddNodes() {
-		UnityScript.Lang.Array nodes = new UnityScript.Lang.Array((System.Collections.IEnumerable)this.openNodes);
+		UnityScript.Lang.Array nodes = new UnityScript.Lang.Array(this.openNodes);
 		for (int i = 0; i < this.openNodes.Length; i += 1) {
 			Vector3[] neighbours = new Vector3[] {
 				this.openNodes[i] + Vector3.forward, 
@@ -57,7 +57,7 @@ public class Pathfinding : MonoBehaviour {
 				this.openNodes[i] + Vector3.right, 
 				this.openNodes[i] - Vector3.right
 			};
-			UnityScript.Lang.Array remaining = new UnityScript.Lang.Array((System.Collections.IEnumerable)new int[] {
+			UnityScript.Lang.Array remaining = new UnityScript.Lang.Array(new int[] {
 				0, 
 				1, 
 				2, 
