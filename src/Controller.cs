@@ -124,11 +124,11 @@ public class Controller : MonoBehaviour {
 
 		if(!Master.gameOver){
 
-			float t = 1 - (timeStamp - Time.time) / moveDuration;
+			float progress = 1 - (timeStamp - Time.time) / moveDuration;
 
-			float t2 = 1 - (timeStamp - (moveDuration * 0.5f) - Time.time ) / (moveDuration * 0.5f);
+			float turnProgress = 1 - (timeStamp - (moveDuration * 0.5f) - Time.time ) / (moveDuration * 0.5f);
 
-			myTransform.rotation = Quaternion.Lerp(lastRotation, targetRotation, t2);
+			myTransform.rotation = Quaternion.Lerp(lastRotation, targetRotation, turnProgress);
 
 			myTransform.localScale = Vector3.Lerp(myTransform.localScale, targetScale, Time.fixedDeltaTime * scaleSpeed);
 
@@ -136,12 +136,12 @@ public class Controller : MonoBehaviour {
 
 				if(myTransform.parent == null)
 				{
-					myTransform.position = Vector3.Slerp(start, end, t);
+					myTransform.position = Vector3.Slerp(start, end, progress);
 					myTransform.position = myTransform.position + center;
 				}
 				else
 				{
-					myTransform.localPosition = Vector3.Slerp(start, end, t);
+					myTransform.localPosition = Vector3.Slerp(start, end, progress);
 					myTransform.localPosition = myTransform.localPosition + center;
 				}
 
@@ -167,14 +167,14 @@ public class Controller : MonoBehaviour {
 
 						RaycastHit hit = new RaycastHit();
 
-						Vector3 aPos = targetPosition + (Vector3.up * 3);
+						Vector3 rayOrigin = targetPosition + (Vector3.up * 3);
 
 						if(myTransform.parent)
-							aPos = myTransform.parent.TransformPoint(aPos);
+							rayOrigin = myTransform.parent.TransformPoint(rayOrigin);
 
 
 
-						if(Physics.BoxCast(aPos, new Vector3(0.4f, 0.25f, 0.25f), Vector3.down, out hit, Quaternion.identity, 10 ,256))
+						if(Physics.BoxCast(rayOrigin, new Vector3(0.4f, 0.25f, 0.25f), Vector3.down, out hit, Quaternion.identity, 10 ,256))
 						{
 							if(hit.collider.gameObject.tag == "Log")
 							{
@@ -522,7 +522,7 @@ public class Controller : MonoBehaviour {
 			if(Physics.Raycast(spawnPoint + Vector3.up*5, Vector3.down, out hit, 10, 1))
 				if(hit.collider.gameObject.tag == "Enemy")Destroy(hit.collider.gameObject);
 
-			Material tempMesh = mesh.material;
+			Material originalMaterial = mesh.material;
 
 			mesh.material = invincibleMaterial;
 
@@ -545,7 +545,7 @@ public class Controller : MonoBehaviour {
 
 			(GetComponent(typeof(Collider)) as Collider).enabled = true;
 
-			mesh.material = tempMesh;
+			mesh.material = originalMaterial;
 
 			reviving = false;
 		}
@@ -564,12 +564,12 @@ public class Controller : MonoBehaviour {
 
 		RaycastHit hit = new RaycastHit();
 
-		Vector3 aPos = targetPosition + (Vector3.up * 3);
+		Vector3 rayOrigin = targetPosition + (Vector3.up * 3);
 
 		if(myTransform.parent)
-			aPos = myTransform.parent.TransformPoint(aPos);
+			rayOrigin = myTransform.parent.TransformPoint(rayOrigin);
 
-		if(Physics.Raycast(aPos, Vector3.down, out hit, 10, 256) && moving == true){
+		if(Physics.Raycast(rayOrigin, Vector3.down, out hit, 10, 256) && moving == true){
 
 			//Obstacle Detection for platform
 			if(myTransform.parent && hit.collider.gameObject.tag != "Log" && hit.collider.gameObject.tag != "Lilly" && hit.collider.gameObject.tag != "Obstacle")

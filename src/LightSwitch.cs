@@ -5,18 +5,18 @@ using UnityEngine;
 public class LightSwitch : MonoBehaviour {
 
   private float z;
-  private Light l;
+  private Light myLight;
 
   public virtual void Start() {
     z = ((Transform) GetComponent(typeof(Transform))).position.z;
-    l = (Light) GetComponent(typeof(Light));
+    myLight = (Light) GetComponent(typeof(Light));
   }
 
   public virtual void FixedUpdate() {
-    if (l.enabled == false && Mathf.Abs(z - Controller.position) <= Master.leadDistance) {
-      l.enabled = true;
-    } else if (l.enabled == true && Mathf.Abs(z - Controller.position) > Master.leadDistance) {
-      l.enabled = false;
+    if (myLight.enabled == false && Mathf.Abs(z - Controller.position) <= Master.leadDistance) {
+      myLight.enabled = true;
+    } else if (myLight.enabled == true && Mathf.Abs(z - Controller.position) > Master.leadDistance) {
+      myLight.enabled = false;
     }
   }
 

@@ -82,9 +82,9 @@ public class WyrmSpawner : MonoBehaviour
 
         if (timeStamp <= Time.time)
         {
-            GameObject GM = Instantiate(wyrm, spawnPoint, direction);
-            ((Obstacle)GM.GetComponent("Obstacle")).speed = this.speed;
-            ((Obstacle)GM.GetComponent("Obstacle")).xLimit = -this.spawnPoint.x;
+            GameObject newWyrm = Instantiate(wyrm, spawnPoint, direction);
+            ((Obstacle)newWyrm.GetComponent("Obstacle")).speed = this.speed;
+            ((Obstacle)newWyrm.GetComponent("Obstacle")).xLimit = -this.spawnPoint.x;
             this.interval = Random.Range(this.spawnInterval.min, this.spawnInterval.max);
             this.timeStamp = Time.time + this.interval;
             warningTriggered = false;

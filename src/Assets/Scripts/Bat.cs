@@ -17,8 +17,8 @@ using System.Collections;
 	private float radius;
 	private Vector3 flightPath;
 	private int toggle;
-	private ParticleSystem.EmissionModule tse;
-	private ParticleSystem.EmissionModule tfe;
+	private ParticleSystem.EmissionModule spreadEmission;
+	private ParticleSystem.EmissionModule foldedEmission;
 	
 	public virtual void Start() {
 		myTransform = (GetComponent(typeof(Transform)) as Transform);
@@ -26,8 +26,8 @@ using System.Collections;
 		radius = new Vector3(myTransform.localPosition.x, myTransform.localPosition.y, 0).magnitude;
 		myTransform.parent = null;
 		
-		tse = trailSpread.emission;
-		tfe = trailFolded.emission;
+		spreadEmission = trailSpread.emission;
+		foldedEmission = trailFolded.emission;
 		
 		StartCoroutine(MeshChanges());
 	}
@@ -47,19 +47,19 @@ using System.Collections;
 			if (toggle == 1) {
 				toggle = 0;
 				
-				tfe.enabled = false;
+				foldedEmission.enabled = false;
 				wingsFolded.SetActive(false);
 				
-				tse.enabled = true;
+				spreadEmission.enabled = true;
 				wingsSpread.SetActive(true);
 			}
 			else {
 				toggle++;
 				
-				tfe.enabled = true;
+				foldedEmission.enabled = true;
 				wingsFolded.SetActive(true);
 				
-				tse.enabled = false;
+				spreadEmission.enabled = false;
 				wingsSpread.SetActive(false);
 			}
 		}

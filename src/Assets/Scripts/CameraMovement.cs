@@ -47,8 +47,8 @@ using UnityEngine;
 			targetPosition.x = Mathf.Clamp(player.position.x + offset, xClamp.min, xClamp.max);
 		}
 		
-		var y = Time.time * shakeFrequency;
-		Vector2 shake = new Vector2(Mathf.PerlinNoise(y, 0) - 0.5f, Mathf.PerlinNoise(0, y) - 0.5f);
+		var noiseTime = Time.time * shakeFrequency;
+		Vector2 shake = new Vector2(Mathf.PerlinNoise(noiseTime, 0) - 0.5f, Mathf.PerlinNoise(0, noiseTime) - 0.5f);
 		shake *= Mathf.Lerp(0, shakeMagnitude, (timeStamp - Time.time) / shakeDuration);
 		
 		myTransform.position = Vector3.Lerp(myTransform.position, targetPosition + (Vector3)shake, movementSpeed * Time.fixedDeltaTime);
@@ -56,8 +56,8 @@ using UnityEngine;
 	
 	public virtual void Update() {
 		if (!Master.gameOver && Master.start == true && !Controller.offScreen) {
-			var angle = myCamera.WorldToViewportPoint(player.position).y;
-			if (angle <= 0) {
+			var viewportY = myCamera.WorldToViewportPoint(player.position).y;
+			if (viewportY <= 0) {
 				Controller.offScreen = true;
 				
 				StartCoroutine(hand.Slam());

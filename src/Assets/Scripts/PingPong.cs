@@ -26,15 +26,15 @@ public class PingPong : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        float num = (Mathf.Sin(Time.time * speed) + 1) * 0.5f;
-        Vector3 vector = Vector3.Lerp(startPosition, endPosition, num);
+        float phase = (Mathf.Sin(Time.time * speed) + 1) * 0.5f;
+        Vector3 position = Vector3.Lerp(startPosition, endPosition, phase);
         if (space == UnityEngine.Space.World)
         {
-            myTransform.position = vector;
+            myTransform.position = position;
         }
         else
         {
-            myTransform.localPosition = vector;
+            myTransform.localPosition = position;
         }
     }
 

@@ -120,16 +120,16 @@ public class RupeeFountain : MonoBehaviour
     {
         unlocked = true;
         animate = true;
-        Transform t = transform;
-        ParticleSystem.EmissionModule em = openingEffect.emission;
-        em.enabled = true;
+        Transform myTransform = transform;
+        ParticleSystem.EmissionModule emission = openingEffect.emission;
+        emission.enabled = true;
         for (int i = 0; i < 3; i++)
         {
             int openingIndex = UnityEngine.Random.Range(0, openEnds.length);
-            Vector3 endEdge = t.TransformPoint(ends[RuntimeServices.UnboxInt32(openEnds[openingIndex])]);
+            Vector3 endEdge = myTransform.TransformPoint(ends[RuntimeServices.UnboxInt32(openEnds[openingIndex])]);
             openEnds.RemoveAt(openingIndex);
-            Vector3 center = (t.position + endEdge) * 0.5f - new Vector3(0, arc, 0);
-            Vector3 start = t.position - center;
+            Vector3 center = (myTransform.position + endEdge) * 0.5f - new Vector3(0, arc, 0);
+            Vector3 start = myTransform.position - center;
             Vector3 end = endEdge - center;
             GameObject rupee = null;
             float chance = UnityEngine.Random.Range(0, totalChance);
@@ -143,14 +143,14 @@ public class RupeeFountain : MonoBehaviour
                     break;
                 }
             }
-            Transform go = Instantiate(rupee, t.position, Quaternion.identity).transform;
+            Transform rupeeTransform = Instantiate(rupee, myTransform.position, Quaternion.identity).transform;
             float timeStamp = Time.time + arcDuration;
             UnityScript.Lang.Array rupeeArray = new UnityScript.Lang.Array();
             if (!RuntimeServices.EqualityOperator(rupees, null))
             {
                 rupeeArray = new UnityScript.Lang.Array((IEnumerable) rupees);
             }
-            rupeeArray.Add(new RupeeAnimation(go, start, end, center, timeStamp));
+            rupeeArray.Add(new RupeeAnimation(rupeeTransform, start, end, center, timeStamp));
             rupees = (RupeeAnimation[]) rupeeArray.ToBuiltin(typeof(RupeeAnimation));
             if (i == 2)
             {
@@ -163,7 +163,7 @@ public class RupeeFountain : MonoBehaviour
             }
         }
         yield return new WaitForSeconds(1);
-        em.enabled = false;
+        emission.enabled = false;
     }
 
     public virtual void Main()

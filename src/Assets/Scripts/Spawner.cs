@@ -55,25 +55,25 @@ public class Spawner : MonoBehaviour
         {
             speedCategories = SpawnList.monsterCategories;
         }
-        float num = 0;
-        int num2 = 0;
-        while (num2 < speedCategories.Length)
+        float chanceSum = 0;
+        int i = 0;
+        while (i < speedCategories.Length)
         {
-            num += speedCategories[num2].chance;
-            num2++;
+            chanceSum += speedCategories[i].chance;
+            i++;
         }
-        float randomValue = UnityEngine.Random.Range(0, num);
-        num = 0;
-        num2 = 0;
-        while (num2 < speedCategories.Length)
+        float randomValue = UnityEngine.Random.Range(0, chanceSum);
+        chanceSum = 0;
+        i = 0;
+        while (i < speedCategories.Length)
         {
-            num += speedCategories[num2].chance;
-            if (randomValue <= num)
+            chanceSum += speedCategories[i].chance;
+            if (randomValue <= chanceSum)
             {
-                category = speedCategories[num2];
-                num2 = speedCategories.Length;
+                category = speedCategories[i];
+                i = speedCategories.Length;
             }
-            num2++;
+            i++;
         }
         speed = UnityEngine.Random.Range(category.speedRange.min, category.speedRange.max);
         interval = UnityEngine.Random.Range(category.spawnInterval.min, category.spawnInterval.max);

@@ -7,7 +7,7 @@ public class MeshParticleRotation : MonoBehaviour {
 	public bool rotation3D;
 	public Vector3 preRotation;
 	public Vector3 affectAxes;
-	private ParticleSystem.MainModule ps;
+	private ParticleSystem.MainModule mainModule;
 	private Transform myTransform;
 	
 	public MeshParticleRotation() {
@@ -15,17 +15,17 @@ public class MeshParticleRotation : MonoBehaviour {
 	
 	public void Start() {
 		this.myTransform = (Transform)base.GetComponent(typeof(Transform));
-		this.ps = ((ParticleSystem)base.GetComponent(typeof(ParticleSystem))).main;
+		this.mainModule = ((ParticleSystem)base.GetComponent(typeof(ParticleSystem))).main;
 	}
 	
 	public void Update() {
 		if (this.rotation3D) {
-			this.ps.startRotationX = 0.017453292f * this.myTransform.eulerAngles.x;
-			this.ps.startRotationY = 0.017453292f * this.myTransform.eulerAngles.y;
-			this.ps.startRotationZ = 0.017453292f * this.myTransform.eulerAngles.z;
+			this.mainModule.startRotationX = 0.017453292f * this.myTransform.eulerAngles.x;
+			this.mainModule.startRotationY = 0.017453292f * this.myTransform.eulerAngles.y;
+			this.mainModule.startRotationZ = 0.017453292f * this.myTransform.eulerAngles.z;
 		}
 		else {
-			this.ps.startRotation = 0.017453292f * this.myTransform.eulerAngles.y;
+			this.mainModule.startRotation = 0.017453292f * this.myTransform.eulerAngles.y;
 		}
 	}
 }
