@@ -20,12 +20,12 @@ public class MeshParticleRotation : MonoBehaviour {
 	
 	public void Update() {
 		if (this.rotation3D) {
-			this.mainModule.startRotationX = 0.017453292f * this.myTransform.eulerAngles.x;
-			this.mainModule.startRotationY = 0.017453292f * this.myTransform.eulerAngles.y;
-			this.mainModule.startRotationZ = 0.017453292f * this.myTransform.eulerAngles.z;
+			this.mainModule.startRotationX = Mathf.Deg2Rad * this.myTransform.eulerAngles.x;
+			this.mainModule.startRotationY = Mathf.Deg2Rad * this.myTransform.eulerAngles.y;
+			this.mainModule.startRotationZ = Mathf.Deg2Rad * this.myTransform.eulerAngles.z;
 		}
 		else {
-			this.mainModule.startRotation = 0.017453292f * this.myTransform.eulerAngles.y;
+			this.mainModule.startRotation = Mathf.Deg2Rad * this.myTransform.eulerAngles.y;
 		}
 	}
 }
